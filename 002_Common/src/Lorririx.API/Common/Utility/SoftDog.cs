@@ -202,7 +202,7 @@ namespace Lorririx.API.Common
         public static void WriteRegistInfo(string licenceFile, string prodId, string regCode)
         {
             CryptoFile file = new CryptoFile();
-            XmlDocument document = file.Read(licenceFile);
+            XmlDocument document = CryptoFile.Read(licenceFile);
             foreach (XmlNode node in document["Selvavio"]["NetExam"]["V4.0"])
             {
                 if (node.Name == "ProductID")
@@ -220,7 +220,7 @@ namespace Lorririx.API.Common
                     }
                 }
             }
-            file.Write(ref document,licenceFile);
+            CryptoFile.Write(ref document,licenceFile);
         }
 
         private static string GetCpuId()
@@ -245,7 +245,7 @@ namespace Lorririx.API.Common
         public static XmlDocument ReadLicence(string licenceFile, ref RegInfo regInfo)
         {
             CryptoFile file = new CryptoFile();
-            XmlDocument document = file.Read(licenceFile);
+            XmlDocument document = CryptoFile.Read(licenceFile);
             foreach (XmlNode node in document["Selvavio"]["NetExam"]["V4.0"])
             {
                 if (node.Name == "Customer")
@@ -326,7 +326,7 @@ namespace Lorririx.API.Common
             FileInfo info = new FileInfo(licenceFile);
             if (info.Exists)
             {
-                XmlDocument document = file.Read(info.FullName);
+                XmlDocument document = CryptoFile.Read(info.FullName);
                 foreach (XmlNode node in document["Selvavio"]["NetExam"]["V4.0"])
                 {
                     if (node.Name == "ExpireDay")
@@ -344,7 +344,7 @@ namespace Lorririx.API.Common
                         }
                     }
                 }
-                file.Write(ref document,info.FullName);
+                CryptoFile.Write(ref document,info.FullName);
             }
         }
 
@@ -354,12 +354,12 @@ namespace Lorririx.API.Common
             FileInfo info = new FileInfo(licenceFile);
             if (info.Exists)
             {
-                XmlDocument document = file.Read(info.FullName);
+                XmlDocument document = CryptoFile.Read(info.FullName);
                 XmlNode node = document.SelectSingleNode(".//LastRunDay");
                 if (node != null)
                 {
                     node.Attributes.GetNamedItem("value").Value = DateTime.Now.ToString("yyyy-MM-dd");
-                    file.Write(ref document,info.FullName);
+                    CryptoFile.Write(ref document,info.FullName);
                 }
             }
         }
@@ -414,7 +414,7 @@ namespace Lorririx.API.Common
                 writer.WriteEndDocument();
                 writer.Flush();
                 writer.Close();
-                file.Encrypto(info.FullName);
+                CryptoFile.Encrypto(info.FullName);
             }
         }
 

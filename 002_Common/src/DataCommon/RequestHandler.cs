@@ -2,11 +2,10 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Security.Cryptography;
-using Lorririx.DataCommon;
 
 namespace Lorririx.API.Common
 {
-    public class DbHandler
+    public partial class RequestHandler
     {
         #region 非查询型的操作
         /// <summary>

@@ -32,9 +32,27 @@ namespace Lorririx.API.Common
             return doc;
         }
 
+        /// <summary>读取试卷：加密或明文的 XML，读不出时返回 null</summary>
         public static XmlDocument ReadPaper(string fileName)
         {
-            return Read(fileName);
+            try
+            {
+                return Read(fileName);
+            }
+            catch
+            {
+                try
+                {
+                    XmlDocument doc = new XmlDocument();
+                    doc.XmlResolver = null;
+                    doc.Load(fileName);
+                    return doc;
+                }
+                catch
+                {
+                    return null;
+                }
+            }
         }
 
         public static void Write(ref XmlDocument doc, string fileName)

@@ -79,6 +79,7 @@ namespace Lorririx.API.Common
                 rdbMySql.Checked = true;
                 string[] cp = SysEnv.getConnectionParam();
                 txtMySqlServer.Text = cp[0];
+                txtMysqlDb.Text = cp[1];
                 txtMySqlUid.Text =cp[2] ;
                 txtMySqlPwd.Text = cp[3];
 
@@ -348,6 +349,8 @@ namespace Lorririx.API.Common
 
                         SysEnv.ConnString = msb.ConnectionString;
                         MySqlHelper.CreateDataBase();
+                        SysEnv.DataSourse = "MYSQL";
+                        ConfigHelper.setConnectionString();
                         MessageBox.Show("创建成功！");
                         DialogResult = DialogResult.OK;
                     }
@@ -481,7 +484,7 @@ namespace Lorririx.API.Common
             // 
             // pnlMySql
             // 
-            this.pnlMySql.Controls.Add(this.pnlSQLite);
+            this.groupBox8.Controls.Add(this.pnlSQLite);
             this.pnlMySql.Controls.Add(this.txtMysqlDb);
             this.pnlMySql.Controls.Add(this.label1);
             this.pnlMySql.Controls.Add(this.btnCreateMySql);

@@ -402,6 +402,7 @@ namespace Lorririx.NetExam.BLL
                     {
                         node.Attributes["Result"].Value = stuScore;
                     }
+                    else node.Attributes["Result"].Value = "0";
                     stdntResult.JudgeScore += Func.ConvertToDouble(node.Attributes["Result"].Value);
                 }
                 else if (fType == "4")  //填空题
@@ -645,6 +646,7 @@ namespace Lorririx.NetExam.BLL
                     {
                         node.Attributes["Result"].Value = stuScore;
                     }
+                    else node.Attributes["Result"].Value = "0";
                     stdntResult.JudgeScore += Func.ConvertToDouble(node.Attributes["Result"].Value);
                 }
                 else if (fType == "4") //填空题

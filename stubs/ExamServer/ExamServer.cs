@@ -13,6 +13,7 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using Lorririx.API.Common;
+using Lorririx.NetExam.BLL;
 
 namespace Lorririx.NetExam.Server
 {
@@ -229,6 +230,11 @@ namespace Lorririx.NetExam.Server
                     string file = LocalPath(p[0]);
                     Directory.CreateDirectory(Path.GetDirectoryName(file));
                     File.WriteAllBytes(file, ri.Buff);
+                    return "OK";
+                case "COMMITPAPER":
+                    return ServerJudger.JudgeByStub(LocalPath(p[2])).ToString();
+                case "JUDGEPAPER":
+                    ServerJudger.BatchJudgeByPaper(ri.StoreId, p);
                     return "OK";
                 case "UPDATESTATUS":
                     DbMapper.ExecCommand("update Stdnt_ExamInfo set OnlineState=@state where ExamId=@examId and StudentId=@sid",

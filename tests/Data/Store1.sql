@@ -8,4 +8,4 @@ INSERT INTO Store_Questions (QuesId, QuesType, Descript, Option1, Option2, Optio
   (6, '6', '简述网络考试的优点。', NULL, NULL, NULL, NULL, '节省纸张，自动评分', '0', '', '', '', 10),
   (7, '7', '文字录入', '120', NULL, NULL, NULL, '网络考试系统', '0', '', '', '', 5);
 INSERT INTO Store_OprateStep (QuesId, StepDescript, OprateCode, Param1, Param2, HasScore) VALUES
-  (5, '建立文件夹 DATA', 'F1', 'DATA', '', 1);
+  (5, '建立文件夹 DATA', 'O1', '', 'DATA', 1);

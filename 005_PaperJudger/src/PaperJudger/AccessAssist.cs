@@ -45,6 +45,50 @@ namespace Lorririx.NetExam.BLL
             return ds;
         }
 
+        /// <summary>
+        /// Access操作评分：按操作码逐步判定数据库 strFile 中的表、字段类型、记录值和主键
+        /// </summary>
+        public void OperationAccess(System.Xml.XmlNode nodeQues, string[,] strParamValue, string[] strOprateCode, int[] iScore, string strFile)
+        {
+            string strResult = "";
+            decimal decSum = 0m, decFullScore = 0m;
+            for (int i = 0; i < strOprateCode.Length; i++)
+            {
+                decFullScore += iScore[i];
+                bool blJudge = false;
+                try
+                {
+                    string strTable = strParamValue[i, 0];
+                    DataTable dt = getAccessData(strTable, strFile).Tables[strTable];
+                    switch (strOprateCode[i].Substring(1).Trim())
+                    {
+                        case "1":   //建立表
+                            blJudge = true;
+                            break;
+                        case "2":   //字段类型：P2字段，P3类型
+                            blJudge = dt.Columns[strParamValue[i, 1]].DataType.ToString() == GetDataType(strParamValue[i, 2]);
+                            break;
+                        case "3":   //记录：P2字段的值为P3
+                            DataColumn col = dt.Columns[strParamValue[i, 1]];
+                            string strValue = col.DataType == typeof(bool) ? YN(strParamValue[i, 2]) : col.DataType == typeof(decimal) ? Money(strParamValue[i, 2]) : strParamValue[i, 2];
+                            blJudge = dt.Rows.Cast<DataRow>().Any(r => (col.DataType == typeof(decimal) ? Money(r[col].ToString()) : col.DataType == typeof(DateTime) ? GetDate(r[col].ToString()) : r[col].ToString()) == strValue);
+                            break;
+                        case "4":   //主键：P2字段
+                            blJudge = dt.PrimaryKey.Any(c => c.ColumnName == strParamValue[i, 1]);
+                            break;
+                    }
+                }
+                catch
+                {
+                    blJudge = false;
+                }
+                if (blJudge) decSum += iScore[i];
+                strResult += blJudge ? "正确|" : "错误|";
+            }
+            nodeQues.Attributes["Result"].Value = (decFullScore > 0 ? decSum / decFullScore * Lorririx.API.Common.Func.ConvertToDecimal(nodeQues.Attributes["Score"].Value) : 0m).ToString("f2");
+            nodeQues.Attributes["Answer"].Value = strResult;
+        }
+
         public void CloseAccess()
         {
             if (this.oAccess != null)

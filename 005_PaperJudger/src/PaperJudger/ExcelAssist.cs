@@ -572,7 +572,7 @@ namespace Lorririx.NetExam.BLL
             bool iStrikethrough = false;
             try
             {
-                Microsoft.Office.Interop.Excel.Range rang = excelWorksheet.get_Range(cell1, System.Type.Missing);
+                Microsoft.Office.Interop.Excel.Range rang = excelWorksheet.get_Range(cell1, cell2);
                 if ((bool)rang.Font.Strikethrough) iStrikethrough = true;
                 return iStrikethrough;
             }

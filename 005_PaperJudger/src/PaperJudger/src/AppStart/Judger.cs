@@ -182,7 +182,7 @@ namespace Lorririx.NetExam.BLL
                 //顺序比较
                 else
                 {
-                    for (int j = 0; j < ansArray.Length; j++)
+                    for (int j = 0; j < ansArray.Length && j < keyArray.Length; j++)
                     {
                         if (ansArray[j] != null && ansArray[j] != string.Empty)
                         {

@@ -244,7 +244,7 @@ namespace Lorririx.NetExam.BLL
                     if (fileInfor.Attributes.ToString().Trim() == "Archive") blresult = true;
                     break;
                 case "5":
-                    if (fileInfor.Attributes.ToString().Trim().CompareTo("ReadOnly, Archive") != -1) blresult = true;
+                    if (fileInfor.Attributes.ToString().Trim()== "ReadOnly, Archive") blresult = true;
                     break;
                 case "6":
                     if (fileInfor.Attributes.ToString().Trim() == "Hidden, Archive") blresult = true;
@@ -281,7 +281,7 @@ namespace Lorririx.NetExam.BLL
                     if (direInfor.Attributes.ToString().Trim() == "Directory, Archive") blresult = true;
                     break;
                 case "5":
-                    if (direInfor.Attributes.ToString().Trim().CompareTo("ReadOnly, Directory, Archive") != -1) blresult = true;
+                    if (direInfor.Attributes.ToString().Trim()== "ReadOnly, Directory, Archive") blresult = true;
                     break;
                 case "6":
                     if (direInfor.Attributes.ToString().Trim() == "Hidden, Directory, Archive") blresult = true;
@@ -339,7 +339,7 @@ namespace Lorririx.NetExam.BLL
                     }
                 }
                 else
-                    destStrs = strpara;
+                    destStrs = "";
             }
             return destStrs;
         }

@@ -34,7 +34,7 @@ namespace Lorririx.NetExam.BLL
             }
             catch (System.Exception)
             {
-                pre.Close();
+                if (pre != null) pre.Close();
                 pptApp.Quit();
                 System.GC.Collect();
                 return false;
@@ -444,7 +444,7 @@ namespace Lorririx.NetExam.BLL
                     strResult = "ppEffectCoverUp";
                     break;
                 case "向左抽出":
-                    strResult = "ppEffectCoverUp";
+                    strResult = "ppEffectUncoverLeft";
                     break;
                 case "剪切":
                     strResult = "ppEffectCut";

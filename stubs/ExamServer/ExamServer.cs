@@ -161,7 +161,7 @@ namespace Lorririx.NetExam.Server
             List<SerialParameter> prams = new List<SerialParameter>();
             foreach (DataColumn c in tbl.Columns)
             {
-                cols.Add(c.ColumnName);
+                cols.Add(SysEnv.DataSourse == "MYSQL" ? "`" + c.ColumnName + "`" : "[" + c.ColumnName + "]");
                 names.Add("@p" + c.Ordinal);
                 prams.Add(new SerialParameter("@p" + c.Ordinal, row[c] == DBNull.Value ? null : row[c]));
             }

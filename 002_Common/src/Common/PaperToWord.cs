@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 using System.Xml;
 using System.Windows.Forms;
-using Excel = Microsoft.Office.Interop.Excel;
 
 
 namespace Lorririx.API.Common
@@ -158,6 +157,7 @@ namespace Lorririx.API.Common
             FontEntity fe = null;
 
             StringBuilder s = new StringBuilder();
+            int nIndex = 0;
             for (int intType = 1; intType < 7; intType++)
             {
                 XmlNodeList nodeSubjects = xmlPaper.SelectNodes("//Subject[@QuesType=" + intType.ToString() + "]");
@@ -173,7 +173,7 @@ namespace Lorririx.API.Common
                     }
 
                     fe = new FontEntity();
-                    fe.strTextContent = "\n" + Func.numberToUpper(intType) + "、" + Func.GetQuestionTypeName(intType.ToString()) + " （共 " + nodeSubjects.Count.ToString().Trim() + " 题  " + totalScore.ToString().Trim() + " 分）";
+                    fe.strTextContent = "\n" + Func.numberToUpper(++nIndex) + "、" + Func.GetQuestionTypeName(intType.ToString()) + " （共 " + nodeSubjects.Count.ToString().Trim() + " 题  " + totalScore.ToString().Trim() + " 分）";
                     fe.fontName = "黑体";
                     fe.fontColor = "黑";
                     fe.alignment = "left";
@@ -339,7 +339,7 @@ namespace Lorririx.API.Common
 
                                 string[] sAnswer = subject.Attributes["Answer"].Value.Replace("\n", "|").Trim('|').Split('|');
 
-                                for (int j = 0; j < sDesc.Length - 1; j++)
+                                for (int j = 0; j < sDesc.Length; j++)
                                 {
                                     s.Append("\n" + sDesc[j]);
                                     if (j < sAnswer.Length) s.Append("   【" + (sAnswer[j] == "" ? "未操作" : sAnswer[j]) + "】");

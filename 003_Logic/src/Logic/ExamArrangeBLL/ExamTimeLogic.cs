@@ -161,12 +161,12 @@ namespace Lorririx.NetExam.BLL
                 string strWhere = "";
                 string[] ary = strRange.Split('|');
                 if (ary[0] != string.Empty)
-                    strWhere = string.Format("GroupId in ({0}) ", Func.AddFormat(ary[0]));
+                    strWhere = string.Format(" and GroupId in ({0}) ", Func.AddFormat(ary[0]));
                 if (ary.Length > 1 && ary[1] != string.Empty)
                 {
                     strWhere += string.Format(" and Post in ({1}) ", ary[0], Func.AddFormat(ary[1]));
                 }
-                strSelectString = string.Format("select count(*) from Stdnt_BaseInfo where OnlineState='1' and {0} and StudentId not in" +
+                strSelectString = string.Format("select count(*) from Stdnt_BaseInfo where OnlineState='1' {0} and StudentId not in" +
                     "(select StudentId from Stdnt_ExamInfo where ExamId = '{1}')", strWhere, SqlText(ExamId));
             }
 
@@ -183,7 +183,7 @@ namespace Lorririx.NetExam.BLL
             {
                 strSelectString = new string[2]{"select StudentId from Stdnt_BaseInfo where OnlineState='1' and StudentId not in " +
                   "(select StudentId from Stdnt_ExamInfo where ExamId = '" + SqlText(ExamId) + "')",
-                  "select ExamTimeId,max(SeatNo) as SeatNo from Stdnt_ExamInfo where ExamTimeId = (select max(ExamTimeId) from Stdnt_ExamInfo where ExamId = '" + SqlText(ExamId) + "')"};
+                  "select ExamTimeId,max(SeatNo) as SeatNo from Stdnt_ExamInfo where ExamId = '" + SqlText(ExamId) + "' and ExamTimeId = (select max(ExamTimeId) from Stdnt_ExamInfo where ExamId = '" + SqlText(ExamId) + "')"};
             }
             else
             {
@@ -191,11 +191,11 @@ namespace Lorririx.NetExam.BLL
                 string[] ary = strRange.Split(':');
                 if (ary.Length > 1 && ary[0] != string.Empty)
                 {
-                    strWhere = string.Format(" {0} in ({1}) ", SqlName(ary[0]), Func.AddFormat(ary[1]));
+                    strWhere = string.Format(" and {0} in ({1}) ", SqlName(ary[0]), Func.AddFormat(ary[1]));
                 }
-                strSelectString = new string[2]{string.Format("select StudentId from Stdnt_BaseInfo where OnlineState='1' and {0} and StudentId not in" +
+                strSelectString = new string[2]{string.Format("select StudentId from Stdnt_BaseInfo where OnlineState='1' {0} and StudentId not in" +
                     "(select StudentId from Stdnt_ExamInfo where ExamId = '{1}')", strWhere, SqlText(ExamId)),
-                    "select ExamTimeId,max(SeatNo) as SeatNo from Stdnt_ExamInfo where ExamTimeId = (select max(ExamTimeId) from Stdnt_ExamInfo where ExamId = '" + SqlText(ExamId) + "')"};
+                    "select ExamTimeId,max(SeatNo) as SeatNo from Stdnt_ExamInfo where ExamId = '" + SqlText(ExamId) + "' and ExamTimeId = (select max(ExamTimeId) from Stdnt_ExamInfo where ExamId = '" + SqlText(ExamId) + "')"};
             }
 
             string[] strTableName = new string[2] { "Stdnt_BaseInfo", "Stdnt_ExamInfo" };
@@ -223,12 +223,6 @@ namespace Lorririx.NetExam.BLL
             DataSet dsNoExamStudents = getNoExamStudents(Range, ExamId);
             if (dsNoExamStudents.Tables["Stdnt_BaseInfo"].Rows.Count > 0)
             {
-                if (dsNoExamStudents.Tables["Stdnt_ExamInfo"].Rows.Count > 0)//返回的数据可能是空，则下面的ExamTimeId,SeatNo可能为空
-                {
-                    dbExamTimes = Func.ConvertToInt32(dsNoExamStudents.Tables["Stdnt_ExamInfo"].Rows[0]["ExamTimeId"].ToString());
-                    seatcount = Func.ConvertToInt32(dsNoExamStudents.Tables["Stdnt_ExamInfo"].Rows[0]["SeatNo"].ToString());
-                }
-
                 foreach (DataRow toread in dsNoExamStudents.Tables["Stdnt_BaseInfo"].Rows)
                 {
                     if (seatcount > iRoomCapacity && alreadyWriteNumber < dsNoExamStudents.Tables["Stdnt_BaseInfo"].Rows.Count)
@@ -302,7 +296,7 @@ namespace Lorririx.NetExam.BLL
             int m_Rows = 0;
             int m_Cols = 0;
             int[] result = new int[] { m_Count, m_Rows, m_Cols };
-            string strSelectSql = "select [Capacity] from Schl_Place where RoomId=" + SqlNumber(RoomId);
+            string strSelectSql = "select * from Schl_Place where RoomId=" + SqlNumber(RoomId);
             DataSet result_ds = RequestHandler.ExecuteQuery(strSelectSql, "Schl_Place");
             if (result_ds.Tables[0].Rows.Count > 0)
             {

@@ -76,7 +76,7 @@ namespace Lorririx.NetExam.BLL
         {
             string zc = zoneCode.TrimEnd(new char[] { '0' });
             string[] sqlStrs = new string[] { "select * from Schl_Group",
-            "select a.*,count(b.StudentId) as StdntCount from Schl_BaseInfo a left join Stdnt_BaseInfo b on a.SchoolId = b.SchoolId" };
+            "select a.*,count(b.StudentId) as StdntCount from Schl_BaseInfo a left join Stdnt_BaseInfo b on a.SchoolId = b.SchoolId group by a.ID" };
             string[] tabs = new string[] { "Code_Zone","Schl_BaseInfo" };
 
             return RequestHandler.ExecuteQuery(sqlStrs, tabs);
@@ -104,7 +104,7 @@ namespace Lorririx.NetExam.BLL
           string[] sqlStrs = new string[] { 
               "select * from Code_Zone where DM like '" + zc + "%'",
               "select SchoolId,SchoolName from Schl_BaseInfo where ZoneCode like '" + zc + "%'",             
-              "select b.SchoolId,b.SchoolName,count(j.*) as StudentCount from (Stdnt_BaseInfo j inner join Schl_Baseinfo b on j.SchoolId=b.SchoolId) group by b.SchoolId,b.SchoolName  order by b.StudentId asc"
+              "select b.SchoolId,b.SchoolName,count(*) as StudentCount from (Stdnt_BaseInfo j inner join Schl_Baseinfo b on j.SchoolId=b.SchoolId) group by b.SchoolId,b.SchoolName  order by b.SchoolId asc"
           };
 
 
@@ -162,7 +162,7 @@ namespace Lorririx.NetExam.BLL
         public static bool setPort(SchoolEntity school)
         {
             string sqlStr;
-            if (school.ID == null)
+            if (school.ID == null || school.ID == "")
                 sqlStr = string.Format("insert into Schl_Baseinfo(port) values('{0}')", Esc(school.Port));
             else
                 sqlStr = string.Format("update Schl_Baseinfo set port = '{0}' where id = {1}", Esc(school.Port), Num(school.ID));

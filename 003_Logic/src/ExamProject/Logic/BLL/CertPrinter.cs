@@ -73,8 +73,8 @@ namespace Lorririx.NetExam.BLL
         public static DataSet getAllStudents(string strExamId)
         {
             //选择项名
-            string strSelectString = "select s.StudentId,s.ExamneeId,s.Name,s.Sex,s.Photo,s.RoomName" +
-                ",s.SeatNo,k.StartTime,k.EndTime from (Stdnt_ExamInfo s left join Exam_Time k on s.ExamId=k.ExamId and " +
+            string strSelectString = "select s.StudentId,a.ExamneeId,a.Name,a.Sex,a.Photo,s.RoomName" +
+                ",s.SeatNo,k.StartTime,k.EndTime from ((Stdnt_BaseInfo as a inner join Stdnt_ExamInfo s on a.StudentId = s.StudentId) left join Exam_Time k on s.ExamId=k.ExamId and " +
                 "s.ExamTimeId=k.ExamTimeId) where s.ExamId='" + SqlText(strExamId) + "'";
             return RequestHandler.ExecuteQuery(strSelectString, "Examnees");
         }
@@ -88,8 +88,8 @@ namespace Lorririx.NetExam.BLL
         public static DataSet getSingleStudent(string studentId)
         {
             //选择项名
-            string strSelectString = "select s.StudentId,s.ExamneeId,s.SchoolId,s.Name,s.Sex,s.Photo" +
-                ",s.RoomId,s.RoomName,s.ExamTimeId,s.SeatNo,k.StartTime,k.EndTime from(Stdnt_ExamInfo s left join Exam_Time k on s.ExamId=k.ExamId" +
+            string strSelectString = "select s.StudentId,a.ExamneeId,a.SchoolId,a.Name,a.Sex,a.Photo" +
+                ",s.RoomId,s.RoomName,s.ExamTimeId,s.SeatNo,k.StartTime,k.EndTime from((Stdnt_BaseInfo as a inner join Stdnt_ExamInfo s on a.StudentId = s.StudentId) left join Exam_Time k on s.ExamId=k.ExamId" +
                 " and s.ExamTimeId=k.ExamTimeId) where s.StudentId='" + SqlText(studentId) + "'";
             return RequestHandler.ExecuteQuery(strSelectString, "Examnees");
         }

@@ -113,7 +113,7 @@ namespace Lorririx.NetExam.BLL
                 foreach (XmlNode node in subjects)
                 {
                     string fId = node.Attributes["QuesId"].Value;
-                    string sAnswer = node.Attributes["Answer"].Value;    //学生答案
+                    string sAnswer = Func.ToDBC(node.Attributes["Answer"].Value);    //学生答案
                     string cAnswer = Func.ToDBC(node.Attributes["Key"].Value);//正确答案
                     string stuScore = node.Attributes["Score"].Value.Trim();
                     string fType = node.Attributes["QuesType"].Value.Trim();
@@ -257,7 +257,7 @@ namespace Lorririx.NetExam.BLL
                 foreach (XmlNode node in subjects)
                 {
                     string fId = node.Attributes["QuesId"].Value;
-                    string sAnswer = node.Attributes["Answer"].Value;    //学生答案
+                    string sAnswer = Func.ToDBC(node.Attributes["Answer"].Value);    //学生答案
                     string cAnswer = Func.ToDBC(node.Attributes["Key"].Value);//正确答案
                     string stuScore = node.Attributes["Score"].Value.Trim();
                     string fType = node.Attributes["QuesType"].Value.Trim();
@@ -492,7 +492,7 @@ namespace Lorririx.NetExam.BLL
             foreach (XmlNode node in subjects)
             {
                 string fId = node.Attributes["QuesId"].Value;
-                string sAnswer = node.Attributes["Answer"].Value;    //学生答案
+                string sAnswer = Func.ToDBC(node.Attributes["Answer"].Value);    //学生答案
                 string cAnswer = Func.ToDBC(node.Attributes["Key"].Value);//正确答案
                 string stuScore = node.Attributes["Score"].Value.Trim();
                 string fType = node.Attributes["QuesType"].Value.Trim();

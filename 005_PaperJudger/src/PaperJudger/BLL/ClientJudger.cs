@@ -38,7 +38,7 @@ namespace Lorririx.NetExam.BLL
                 {
                     //共有属性
                     string scoreId = node.Attributes["QuesId"].Value;
-                    string studentResult = node.Attributes["Answer"].Value;//考生答案
+                    string studentResult = Func.ToDBC(node.Attributes["Answer"].Value);//考生答案
                     string standerdKey = Func.ToDBC(node.Attributes["Key"].Value);  //标准答案
                     string standerdScore = node.Attributes["Score"].Value.Trim();    //分值
                     string QuesType = node.Attributes["QuesType"].Value.Trim();//题型
@@ -125,7 +125,7 @@ namespace Lorririx.NetExam.BLL
                 {
                     //共有属性
                     string scoreId = node.Attributes["QuesId"].Value;
-                    string studentResult = node.Attributes["Answer"].Value;//考生答案
+                    string studentResult = Func.ToDBC(node.Attributes["Answer"].Value);//考生答案
                     string standerdKey = Func.ToDBC(node.Attributes["Key"].Value);  //标准答案
                     string standerdScore = node.Attributes["Score"].Value.Trim();    //分值
                     string QuesType = node.Attributes["QuesType"].Value.Trim();//题型

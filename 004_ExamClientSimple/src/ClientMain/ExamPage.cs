@@ -560,7 +560,7 @@ namespace Lorririx.NetExam.ExamClient
                             sb.Append("<br/>&nbsp;&nbsp;&nbsp;&nbsp;操作结果：");
                             for (int j = 0; j < arr.Length; j++)
                             {
-                                sb.Append(string.Format("<br/>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;第{0}步：" + arr[j], (j + 1)));
+                                sb.Append(string.Format("<br/>&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;第{0}步：{1}", (j + 1), arr[j]));
                             }
                             sb.Append("</div>");
                         }

@@ -61,7 +61,7 @@ namespace Lorririx.API.Common
             }
             finally
             {
-                clientSocket.Close();
+                if (clientSocket != null) clientSocket.Close();
             }
         }
         /// <summary>

@@ -82,7 +82,7 @@ namespace Lorririx.NetExam.ExamClient {
             } catch { }
         }
 
-        private void BindStudentInfo() {
+        public void BindStudentInfo() {
             try {
                 System.Data.DataSet ds = ExamLogic.LoadExamneeInfo(SysEnv.UserId);
                 if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0) {

@@ -205,7 +205,7 @@ namespace Lorririx.NetExam.ExamClient.BLL
         private static string getStoreIdByExamId(string examId)
         {
             string sSql = string.Format("select StoreId from Exam_List where ExamId='{0}'",EscapeSql(examId));
-            return API.Common.DbMapper.ExecuteScalar(sSql).ToString();
+            return API.Common.RequestHandler.ExecuteScalar(sSql);
         }
  
         public static System.Data.DataSet getStoreList()
@@ -285,7 +285,7 @@ namespace Lorririx.NetExam.ExamClient.BLL
         {
             string strParam = "select ParaValue from  Sys_Param where ParaName='UpdatePwdFlag'";
             string iflag = API.Common.RequestHandler.ExecuteScalar(strParam);
-            return iflag != "1";
+            return iflag == "1";
         }
 
         public static bool getErrLogFlag()

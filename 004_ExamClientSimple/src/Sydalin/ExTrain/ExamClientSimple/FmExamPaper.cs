@@ -217,7 +217,7 @@ namespace Lorririx.NetExam.ExamClient
         // 答卷时间到了。
         private void ucTimer_onTimeIsUp()
         {
-            CommitPaper();
+            if (examObj.TrainMode == "-1") CommpletePaper(); else CommitPaper();
         }
 
         // 定位到题目。
@@ -717,6 +717,7 @@ namespace Lorririx.NetExam.ExamClient
                     if (bkw.IsBusy)
                     {
                         MessageBox.Show("请等待素材文件下载完成，稍后再试。", "提示");
+                        return;
                     }
                     else
                     {
@@ -728,6 +729,7 @@ namespace Lorririx.NetExam.ExamClient
                         else
                         {
                             MessageBox.Show("下载失败，请重试。", "提示");
+                            return;
                         }
                     }
                 }
@@ -794,6 +796,7 @@ namespace Lorririx.NetExam.ExamClient
                 ucTimer1.Show();
                 ucTimer1.Start();
                 quesId = _quesId;
+                ucTimer1.onTimeIsUp -= new UcTimer.TimeIsUpHandler(ucTimer1_onTimeIsUp);
                 ucTimer1.onTimeIsUp += new UcTimer.TimeIsUpHandler(ucTimer1_onTimeIsUp);
                 return true;
             }

@@ -116,7 +116,7 @@ namespace Lorririx.API.Common {
             try {
                 if (dlgOpen.ShowDialog() == DialogResult.OK) {
                     txtFilePath.Text = dlgOpen.FileName;
-                    if (txtFilePath.Text.EndsWith("xls") ||
+                    if (txtFilePath.Text.EndsWith("xls") || txtFilePath.Text.EndsWith("xlsx") ||
                          txtFilePath.Text.EndsWith("XLS")) {
                         txtTableName.DataSource = dataImport.GetExcelTables(txtFilePath.Text.Trim());
                     }
@@ -126,7 +126,7 @@ namespace Lorririx.API.Common {
                     }
                     else if (txtFilePath.Text.EndsWith("dbf") ||
                         txtFilePath.Text.EndsWith("DBF")) {
-                        txtTableName.Text = txtFilePath.Text.Trim();
+                        txtTableName.DataSource = new string[] { txtFilePath.Text.Trim() };
                     }
                     else if (txtFilePath.Text.EndsWith("xml") ||
                         txtFilePath.Text.EndsWith("XML")) {
@@ -263,7 +263,7 @@ namespace Lorririx.API.Common {
                         break;
                     case 4:
                         tblData = dataImport.ImportFromMySql(txtFilePath.Text.Trim(),
-                            cmbSqlTable.Text.Trim());
+                            txtMySqlTable.Text.Trim());
                         break;
                     case 5:
                         tblData = dataImport.ImportFromXml(txtFilePath.Text.Trim(),
@@ -325,6 +325,7 @@ namespace Lorririx.API.Common {
 
         private bool CheckData() {
             int iTemp = 0;
+            if (!tblData.Columns.Contains("SchoolName")) { MessageBox.Show("必须包含 考点名称 字段。"); return false; }
             foreach (DataRow dr in tblData.Rows) {
                 iTemp++;
                 if (dr["SchoolId"].ToString().Trim() == ""
@@ -384,7 +385,7 @@ namespace Lorririx.API.Common {
             int iDownLoad = tblData.Rows.Count;
             int iSchoolCount = Lorririx.NetExam.BLL.SchoolLogic.getSchoolCount();
             if (iDownLoad + iSchoolCount > SysEnv.Capacity) {
-                MessageBox.Show(string.Format("抱歉,当前授权最多只能录入 {0} 个考点。", SysEnv.Capacity));
+                throw new Exception(string.Format("抱歉,当前授权最多只能录入 {0} 个考点。", SysEnv.Capacity));
             }
             else {
                 tblData.TableName = strTableName;
@@ -410,7 +411,7 @@ namespace Lorririx.API.Common {
             pnlSourceSqlServer.Visible = pnlMySql.Visible = false;
             switch (cmbFileType.SelectedIndex) {
                 case 0:
-                    dlgOpen.Filter = "Excel电子表格(*.xls)|*.xls";
+                    dlgOpen.Filter = "Excel电子表格(*.xls;*.xlsx)|*.xls;*.xlsx";
                     break;
                 case 1:
                     dlgOpen.Filter = "Aeccess数据库(*.mdb)|*.mdb";
@@ -499,7 +500,7 @@ namespace Lorririx.API.Common {
                 txtMySqlUid.Text.Trim() != "" &&
                 txtMySqlPwd.Text.Trim() != "" &&
                 txtMySqlTable.Text.Trim() != "") {
-                txtTableName.Text = txtMySqlTable.Text;
+                txtTableName.DataSource = new string[] { txtMySqlTable.Text };
                 txtFilePath.Text = @"DRIVER={MySQL ODBC 3.51 Driver};" +
                                 "SERVER = " + txtMySqlServer.Text.Trim() +
                                 ";DATABASE = " + txtMySqlDb.Text.Trim() +

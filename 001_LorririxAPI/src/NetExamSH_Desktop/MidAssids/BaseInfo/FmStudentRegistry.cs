@@ -330,7 +330,7 @@ namespace Lorririx.NetExam.UI
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(1000);
 
-                int iRow = dgvStudent.Rows.GetNextRow(dgvStudent.CurrentRow.Index, DataGridViewElementStates.None);
+                int iRow = dgvStudent.Rows.GetNextRow(dgvStudent.CurrentRow.Index, DataGridViewElementStates.Visible);
                 dgvStudent.Rows[iRow - 1].Selected = false;
                 dgvStudent.Rows[iRow].Selected = true;
 
@@ -405,23 +405,8 @@ namespace Lorririx.NetExam.UI
 
         private void cmbSearchKey_TextChanged(object sender, EventArgs e)
         {
-           
-            try
-            {
-                if (cmbSearchKey.Text.Replace("(考号或姓名)", "") != string.Empty)
-                {
-                    strRowFilter = "(StudentId like '%" + cmbSearchKey.Text.Replace("'", "''") + "%' or Name like '%" + cmbSearchKey.Text.Replace("'", "''") + "%')";
-                }
-                else
-                {
-                    strRowFilter = "";
-                }
-                if (dv != null) dv.RowFilter = strRowFilter;
-
-            }
-            catch
-            {
-            }
+            //与所选分组一并过滤
+            tvGroup_AfterSelect(sender, null);
         }
 
         /// <summary>
@@ -487,7 +472,7 @@ namespace Lorririx.NetExam.UI
                             return 0;
                         }
 
-                        student = StudentLogic.StudentEntityFactory(row);
+                        StudentEntity student = StudentLogic.StudentEntityFactory(row);
 
                         if (row.RowState == DataRowState.Added)
                         {
@@ -573,7 +558,9 @@ namespace Lorririx.NetExam.UI
                 dv[dgvStudent.CurrentRow.Index].Row["Name"] = student.姓名;
                 dv[dgvStudent.CurrentRow.Index].Row["Sex"] = student.性别;
                 dv[dgvStudent.CurrentRow.Index].Row["GroupId"] = student.分组; ;
-                dv[dgvStudent.CurrentRow.Index].Row["Post"] = student.部门;
+                dv[dgvStudent.CurrentRow.Index].Row["Role"] = student.部门;
+                dv[dgvStudent.CurrentRow.Index].Row["Post"] = student.批次;
+                dv[dgvStudent.CurrentRow.Index].Row["CardId"] = student.证件号;
                 dv[dgvStudent.CurrentRow.Index].Row["ExamneeId"] = student.密码;
             }
             catch
@@ -684,7 +671,7 @@ namespace Lorririx.NetExam.UI
                     strRowFilter = "";
                 }
 
-                if (cmbSearchKey.Text != "(考号或姓名)")
+                if (cmbSearchKey.Text.Replace("(考号或姓名)", "") != string.Empty)
                 {
                     if (strRowFilter != "") strRowFilter += " and ";
                     strRowFilter = strRowFilter + "(StudentId like '%" + cmbSearchKey.Text.Replace("'", "''") + "%' or Name like '%" + cmbSearchKey.Text.Replace("'", "''") + "%')";

@@ -262,7 +262,7 @@ namespace Lorririx.NetExam.UI
                 if (e.ColumnIndex == 0 && e.RowIndex > -1)
                 {
                     string s = dgvSchool.Rows[e.RowIndex].Cells[0].Value.ToString();
-                    if (dvSchl != null && dvSchl.Table.Select("SchoolId='" + s.Replace("'", "''") + "'").Length >= 1)
+                    if (dvSchl != null && dvSchl.Table.Select("SchoolId='" + s.Replace("'", "''") + "'").Length > 1)
                     {
                         ucMsg1.ShowMsg("考点编号重复!", 2);
                         dgvSchool.Rows[e.RowIndex].Cells[0].Selected = true;
@@ -300,6 +300,7 @@ namespace Lorririx.NetExam.UI
                     rowFilter += "(SchoolId like '%" + key +
                                  "%' or SchoolName like '%" + key + "%')";
                 }
+                dgvSchool.CurrentCell = null;
                 if (dvSchl != null)
                     dvSchl.RowFilter = rowFilter;
             }
@@ -369,6 +370,7 @@ namespace Lorririx.NetExam.UI
 
         private void mniDelGroup_Click(object sender, EventArgs e)
         {
+            if (tvGroup.SelectedNode == null || tvGroup.SelectedNode.Level == 0) return;
             if (MessageBox.Show("您确定要删除该分组吗？", "请确认", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 SchoolLogic.DelGroup(tvGroup.SelectedNode.Tag.ToString().Trim());

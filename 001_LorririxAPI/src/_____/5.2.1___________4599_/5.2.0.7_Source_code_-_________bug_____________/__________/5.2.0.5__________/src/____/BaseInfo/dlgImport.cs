@@ -74,7 +74,7 @@ namespace Lorririx.API.Common
                 if (dlgOpen.ShowDialog() == DialogResult.OK)
                 {
                     txtFilePath.Text = dlgOpen.FileName;
-                    if (txtFilePath.Text.EndsWith("xls") || txtFilePath.Text.EndsWith("XLS"))
+                    if (txtFilePath.Text.EndsWith("xls") || txtFilePath.Text.EndsWith("xlsx") || txtFilePath.Text.EndsWith("XLS"))
                     {
                         txtTableName.DataSource = dataImport.GetExcelTables(txtFilePath.Text.Trim());
 
@@ -85,7 +85,7 @@ namespace Lorririx.API.Common
                     }
                     else if (txtFilePath.Text.EndsWith("dbf") || txtFilePath.Text.EndsWith("DBF"))
                     {
-                        txtTableName.Text = txtFilePath.Text.Trim();
+                        txtTableName.DataSource = new string[] { txtFilePath.Text.Trim() };
                     }
                     else if (txtFilePath.Text.EndsWith("xml") || txtFilePath.Text.EndsWith("XML"))
                     {
@@ -271,7 +271,7 @@ namespace Lorririx.API.Common
                         tblData = dataImport.ImportFromSqlServer(txtFilePath.Text.Trim(), this.cmbSqlTable.Text.Trim());
                         break;
                     case 4: //mysql格式
-                        tblData = dataImport.ImportFromMySql(txtFilePath.Text.Trim(), this.cmbSqlTable.Text.Trim());
+                        tblData = dataImport.ImportFromMySql(txtFilePath.Text.Trim(), this.txtMySqlTable.Text.Trim());
                         break;
                     case 5: //xml格式
                         tblData = dataImport.ImportFromXml(txtFilePath.Text.Trim(), this.txtTableName.Text.Trim());
@@ -362,6 +362,7 @@ namespace Lorririx.API.Common
         private bool CheckData()
         {
             int iCount = 0;
+            if (!tblData.Columns.Contains("Name")) { MessageBox.Show("必须包含 姓名 字段。"); return false; }
             if (!tblData.Columns.Contains("OnlineState")) tblData.Columns.Add(new DataColumn("OnlineState"));
             if (!tblData.Columns.Contains("GroupId")) tblData.Columns.Add(new DataColumn("GroupId"));
             foreach (DataRow dr in tblData.Rows)
@@ -445,7 +446,7 @@ namespace Lorririx.API.Common
             int studentCount = Lorririx.NetExam.BLL.StudentLogic.getStudentCount();
             if (iRecordCount + studentCount > SysEnv.Capacity)
             {
-                MessageBox.Show(string.Format("抱歉,当前授权最多只能录入 {0} 个考生。",SysEnv.Capacity) );
+                throw new Exception(string.Format("抱歉,当前授权最多只能录入 {0} 个考生。",SysEnv.Capacity) );
             }
             else
             {
@@ -482,7 +483,7 @@ namespace Lorririx.API.Common
             switch (this.cmbFileType.SelectedIndex)
             {
                 case 0:
-                    this.dlgOpen.Filter = "Excel电子表格(*.xls)|*.xls";
+                    this.dlgOpen.Filter = "Excel电子表格(*.xls;*.xlsx)|*.xls;*.xlsx";
                     break;
                 case 1:
                     this.dlgOpen.Filter = "Aeccess数据库(*.mdb)|*.mdb";
@@ -598,7 +599,7 @@ namespace Lorririx.API.Common
                 txtMySqlPwd.Text.Trim() != "" &&
                 txtMySqlTable.Text.Trim() != "")
             {
-                txtTableName.Text = txtMySqlTable.Text;
+                txtTableName.DataSource = new string[] { txtMySqlTable.Text };
                 txtFilePath.Text =
                     "DRIVER={MySQL ODBC 3.51 Driver};SERVER = " + txtMySqlServer.Text.Trim() +
                     ";DATABASE = " + txtMySqlDb.Text.Trim() +

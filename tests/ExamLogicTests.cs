@@ -47,6 +47,7 @@ namespace Tests
         [Fact]
         public void ScoresOfHiddenExamsAreLeftOutAndWrongAnswersMakeAPaper()
         {
+            Clean();   // other tests judge S001's papers too
             try
             {
                 RequestHandler.ExecCommand(new[] { "insert into Rslt_List(StudentId,ExamId,ExamName,JudgeDate,TotalScore) values('S001','E1','期末考试','2026-05-01-10-00-00',20)",
@@ -60,15 +61,17 @@ namespace Tests
                 Assert.Equal("√", errs.Rows[0]["QuesKey"]);
                 Assert.Equal(2, System.Convert.ToInt32(errs.Rows[0]["ErrTimes"]));
                 Assert.Equal("3", ExamLogic.getErrLogPaper("S001", "1").SelectSingleNode("//Subject/@QuesId").Value);
-                Assert.Null(ExamLogic.getErrLogPaper("S002", "1"));
+                Assert.Null(ExamLogic.getErrLogPaper("S999", "1"));
 
                 Assert.Equal(3, ExamLogic.getPratisePaper("S001", "1", "3").SelectNodes("//Subject").Count);
             }
-            finally
-            {
-                RequestHandler.ExecCommand("delete from Rslt_List where StudentId='S001'");
-                new QuesStoreHandler("1").ExecCommand(new[] { "delete from Rslt_Questions where StudentId='S001'" });
-            }
+            finally { Clean(); }
+        }
+
+        private static void Clean()
+        {
+            RequestHandler.ExecCommand("delete from Rslt_List where StudentId='S001'");
+            new QuesStoreHandler("1").ExecCommand(new[] { "delete from Rslt_Questions where StudentId='S001'" });
         }
     }
 }

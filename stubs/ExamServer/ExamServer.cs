@@ -227,9 +227,7 @@ namespace Lorririx.NetExam.Server
                     DataTable err = StoreQuery(p[1], string.Format("select a.* from Store_Questions a inner join (select QuesId from Rslt_Questions where StudentId='{0}' group by QuesId having sum(ErrTimes)>0) b on a.QuesId=b.QuesId", p[0].Replace("'", "''")));
                     return err.Rows.Count == 0 ? "BAD" : BuildPaper("-1", p[0], p[1], err, null);
                 case "SAVEPAPER":
-                    string file = LocalPath(p[0]);
-                    Directory.CreateDirectory(Path.GetDirectoryName(file));
-                    File.WriteAllBytes(file, ri.Buff);
+                    Save(p[0], ri.Buff);
                     return "OK";
                 case "COMMITPAPER":
                     return ServerJudger.JudgeByStub(LocalPath(p[2])).ToString();
@@ -357,9 +355,15 @@ namespace Lorririx.NetExam.Server
         private static void Receive(NetworkStream ns, string remote, long length)
         {
             WriteLine(ns, "TRANSBEGIN");
+            Save(remote, Read(ns, length));
+        }
+
+        /// <summary>把数据写成服务器目录下的文件，目录不存在时建立</summary>
+        private static void Save(string remote, byte[] data)
+        {
             string file = LocalPath(remote);
             Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllBytes(file, Read(ns, length));
+            File.WriteAllBytes(file, data);
         }
 
         /// <summary>RECFILE:文件名:长度，等客户端 OK 后发送内容，再等 OK</summary>

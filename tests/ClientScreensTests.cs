@@ -61,7 +61,7 @@ namespace Tests
                 Find<Button>(space, "btnStart").PerformClick();
                 var exam = FormCache.FmExamPaperInstance;
                 Assert.False(space.Visible);
-                Assert.Equal("1", Scalar("select OnlineState from Stdnt_ExamInfo where StudentId='S002' and ExamId='E1'"));
+                Assert.Equal("1", Scalar("select OnlineState from Stdnt_ExamInfo where StudentId='S002' and ExamId='E1' and LoginTime<>''"));   // entered, and when
 
                 var paper = (XmlDocument)exam.GetType().GetField("xmlPaper", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(exam);
                 paper.SelectSingleNode("//Subject[@QuesId='1']").Attributes["Answer"].Value = "B";   // the answers the paper carries

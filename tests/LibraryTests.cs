@@ -104,13 +104,15 @@ namespace Tests
 
             XmlDocument paper = new XmlDocument();
             paper.LoadXml("<Rslt_List><Subjects><Subject QuesType='2' OrderNo='1' Key='AC' Answer='A' Result='0'><Descript>下列哪些是偶数？</Descript><Items><Item>2</Item><Item>3</Item></Items></Subject>" +
-                "<Subject QuesType='3' OrderNo='2' Key='√' Answer='×' Result='2'><Descript>地球是圆的。</Descript></Subject></Subjects></Rslt_List>");
+                "<Subject QuesType='3' OrderNo='2' Key='√' Answer='×' Result='2'><Descript>地球是圆的。</Descript></Subject>" +
+                "<Subject QuesType='6' OrderNo='3' Key='节约' Answer='节省纸张' Result='3'><Descript>无纸化考试有何好处？</Descript></Subject></Subjects></Rslt_List>");
             PaperToWord.OutPaperToWordByXml(paper, file, "期末考试", "张三", "2", "2026-06-01");
             text = Paragraphs(file);
             Assert.Equal(new[] { "期末考试", " 姓名：张三  日期：2026-06-01   总分：2" }, text.Where(t => t != "").Take(2));
             Assert.Contains("一、多选题 （共 1 题  0 分）", text);
             Assert.Contains("二、判断题 （共 1 题  2 分）", text);
             Assert.Contains("  考生答案：错", text);
+            Assert.Contains("  考生答案：节省纸张", text);   // 简答题: the answer the question itself holds
         }
 
         private static string[] Paragraphs(string file)

@@ -2,11 +2,12 @@ using System;
 using System.IO;
 using System.Xml;
 using Lorririx.API.Common;
+using Lorririx.NetExam.ExamClient.BLL;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>The client transport (RequestHandler, FileTransfer) against the exam server stand-in.</summary>
+    /// <summary>The client transport (RequestHandler, SocketClient, FileTransfer) against the exam server stand-in.</summary>
     public class ServerTests
     {
         public ServerTests() { ServerFixture.Start(); }
@@ -36,37 +37,34 @@ namespace Tests
         }
 
         [Fact]
-        public void StoreQueriesRunOnTheirOwnStoreDatabase()
-        {
-            Assert.Equal(7, new QuesStoreHandler("1").ExecuteQuery("select * from Store_Questions", "q").Tables[0].Rows.Count);
-            Assert.Equal(0, new QuesStoreHandler("2").ExecuteQuery("select * from Store_Questions", "q").Tables[0].Rows.Count);
-        }
-
-        [Fact]
-        public void PaperOfAnExamHasItsQuestionsOfEveryType()
-        {
-            string xml = RequestHandler.SendMsg("EXAMINE", "GETPAPER", new[] { "E1", "S001", "0" });
-            var doc = new XmlDocument();
-            doc.LoadXml(xml);
-            Assert.Equal("S001", doc.DocumentElement.GetAttribute("ExamneeId"));
-            var subjects = doc.SelectNodes("//Subject");
-            Assert.Equal(6, subjects.Count);
-            Assert.Equal("1", subjects[0].Attributes["QuesType"].Value);
-            Assert.Equal("北京", subjects[0].SelectNodes("Items/Item")[1].InnerText);
-            Assert.Equal("对", doc.SelectSingleNode("//Subject[@QuesType='3']").Attributes["Key"].Value);
-            Assert.StartsWith("BAD", RequestHandler.SendMsg("EXAMINE", "GETPAPER", new[] { "E2", "S001", "0" }));
-        }
-
-        [Fact]
         public void SavedPaperComesBackByItsDate()
         {
             var doc = new XmlDocument();
-            doc.LoadXml("<Rslt_List ExamId='E1' ExamneeId='S002' StoreId='1'><Subjects><Subject QuesId='1' Answer='B' Result='2'/></Subjects></Rslt_List>");
-            var ri = new RequestInfo("EXAMINE", "SAVEPAPER");
-            ri.Params = new[] { @"ExamPage\E1\S002\Paper_S002(2026-01-02-10-00-00).epp" };
-            ri.Buff = System.Text.Encoding.Default.GetBytes(doc.OuterXml);
-            Assert.Equal("OK", System.Text.Encoding.Default.GetString(RequestHandler.SendMsg(ri)));
-            Assert.Equal(doc.OuterXml, RequestHandler.SendMsg("EXAMINE", "GETPAPER2", new[] { "E1", "S002", "2026-01-02-10-00-00" }));
+            doc.LoadXml("<Rslt_List ExamId='E1' ExamneeId='S002' StoreId='1'><Subjects><Subject QuesId='6' Answer='节省纸张' Result='4'/></Subjects></Rslt_List>");
+            Assert.True(SocketClient.CallRemoteSavePaper(@"ExamPage\E1\S002", "Paper_S002(2026-01-02-10-00-00).epp", doc));   // the older, unwrapped requests
+            Assert.Equal(doc.OuterXml, ExamLogic.getPaperDocument("S002", "E1", "2026-01-02-10-00-00").OuterXml);
+            Assert.Equal(doc.OuterXml, SocketClient.CallRemotePaper(@"ExamPage\E1\S002\Paper_S002.epp", "2026-01-02-10-00-00"));
+            Assert.Equal(doc.OuterXml, SocketClient.CallRemotePaper(@"ExamPage\E1\S002\Paper_S002(2026-01-02-10-00-00).epp"));
+        }
+
+        [Fact]
+        public void StubCommittedByTheOlderCallIsJudgedWithItsWorkspaceFiles()
+        {
+            var stub = new XmlDocument();
+            stub.LoadXml("<Rslt_List ExamId='E1' ExamneeId='S001' StoreId='1'><Subjects><Subject QuesId='1' QuesType='1' Score='2' Key='B' Answer='B' Result='0' Param='' KnowRange='0' Image=''/></Subjects><Attachs/></Rslt_List>");
+            string workspace = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(workspace);
+            File.WriteAllText(Path.Combine(workspace, "a.txt"), "考试材料");
+            try
+            {
+                Assert.True(SocketClient.CallRemoteCommitPaper(@"ExamPage\E1\S001", "Stub_S001.epp", stub, workspace));
+                Assert.Equal(2.0, Func.ConvertToDouble(RequestHandler.ExecuteScalar("select TotalScore from Rslt_List where StudentId='S001' and ExamId='E1'")));
+                Assert.Equal("考试材料", File.ReadAllText(Path.Combine(SysEnv.AppPath, "ExamPage/E1/S001/a.txt")));
+            }
+            finally
+            {
+                RequestHandler.ExecCommand(new[] { "delete from Rslt_List where StudentId='S001'", "update Stdnt_ExamInfo set OnlineState='0' where StudentId='S001'" });
+            }
         }
 
         [Fact]

@@ -95,6 +95,31 @@ namespace Lorririx.NetExam.Server
                         Write(ns, name);
                     }
                     break;
+                case "GETPAPER2":   // 旧协议：路径所指的试卷文件，有日期时为其带日期的副本 Paper_x(日期).epp；写完即关闭
+                    Write(ns, ReadPaper(f.Length > 2 ? Path.ChangeExtension(f[1], null) + "(" + string.Join(":", f, 2, f.Length - 2) + ")" + Path.GetExtension(f[1]) : f[1]));
+                    break;
+                case "SAVEPAPER2":   // 旧协议：SENDPAPER 后收 GB2312 的试卷 XML，直到客户端关闭连接
+                    WriteLine(ns, "SENDPAPER");
+                    MemoryStream xml = new MemoryStream();
+                    ns.CopyTo(xml);
+                    Save(f[1] + "\\" + f[2], Encoding.UTF8.GetBytes(GB.GetString(xml.ToArray())));
+                    break;
+                case "COMMITPAPER":   // 旧协议：收 UTF-16 的垫卷和工作目录的文件，存入路径所指目录后判卷
+                    WriteLine(ns, "SENDPAPER");
+                    long length = long.Parse(ReadLine(ns));
+                    WriteLine(ns, "OK");
+                    Save(f[1] + "\\" + f[2], Encoding.UTF8.GetBytes(Encoding.Unicode.GetString(Read(ns, length))));
+                    WriteLine(ns, "TRANSBEGIN");
+                    string[] sf;
+                    while ((sf = (ReadLine(ns) ?? "").Split(':'))[0] == "SENDFILE")
+                    {
+                        WriteLine(ns, "OK");
+                        if (long.Parse(sf[2]) == 0) continue;
+                        Save(f[1] + "\\" + sf[1], Read(ns, long.Parse(sf[2])));
+                        WriteLine(ns, "OK");
+                    }
+                    ServerJudger.JudgeByStub(LocalPath(f[1] + "\\" + f[2]));
+                    break;
                 case "RESTOREDB":
                     if (f[1] != "")
                     {
@@ -218,8 +243,7 @@ namespace Lorririx.NetExam.Server
                 case "GETPAPER":
                     return GetPaper(p[0], p[1]);
                 case "GETPAPER2":
-                    XmlDocument doc = CryptoFile.ReadPaper(LocalPath(string.Format("ExamPage/{0}/{1}/Paper_{1}({2}).epp", p[0], p[1], p[2])));
-                    return doc == null ? "BAD:找不到答卷" : doc.OuterXml;
+                    return ReadPaper(string.Format("ExamPage/{0}/{1}/Paper_{1}({2}).epp", p[0], p[1], p[2]));
                 case "GETPAPER3":
                     DataTable rnd = StoreQuery(p[1], string.Format("select * from Store_Questions order by {0} limit {1}", SysEnv.DataSourse == "MYSQL" ? "rand()" : "random()", Func.ConvertToInt32(p[2])));
                     return rnd.Rows.Count == 0 ? "BAD" : BuildPaper("-1", p[0], p[1], rnd, null);
@@ -235,11 +259,18 @@ namespace Lorririx.NetExam.Server
                     ServerJudger.BatchJudgeByPaper(ri.StoreId, p);
                     return "OK";
                 case "UPDATESTATUS":
-                    DbMapper.ExecCommand("update Stdnt_ExamInfo set OnlineState=@state where ExamId=@examId and StudentId=@sid",
+                    DbMapper.ExecCommand("update Stdnt_ExamInfo set OnlineState=@state" + (p[2] != "1" ? "" : SysEnv.DataSourse == "MYSQL" ? ",LoginTime=now()" : ",LoginTime=datetime('now','localtime')") + " where ExamId=@examId and StudentId=@sid",
                         new SerialParameter[] { new SerialParameter("@state", p[2]), new SerialParameter("@examId", p[0]), new SerialParameter("@sid", p[1]) });
                     return "OK";
             }
             return "BAD:不支持的请求";
+        }
+
+        /// <summary>服务器目录下的试卷文件（加密或明文）的 XML</summary>
+        private static string ReadPaper(string remote)
+        {
+            XmlDocument doc = CryptoFile.ReadPaper(LocalPath(remote));
+            return doc == null ? "BAD:找不到答卷" : doc.OuterXml;
         }
 
         /// <summary>考生的考试试卷：考试的模式所组的试卷，题目取自题库</summary>

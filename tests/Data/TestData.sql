@@ -15,4 +15,6 @@ INSERT INTO Exam_List (ExamId, ExamName, StartDate, EndDate, TimeSpan, ModeId, S
   ('E2', '保密考试', '2026-01-01 08:00:00', '2030-01-01 08:00:00', 60, 'M1', '1', 27, 16, '0', '1', '0|0|0|0|0|0|0|1', 0);
 INSERT INTO Stdnt_ExamInfo (StudentId, ExamId, ExamTimeId, SeatNo, OnlineState, RetryTimes) VALUES
   ('S001', 'E1', 1, 1, '0', 0), ('S002', 'E1', 1, 2, '0', 0), ('S003', 'E2', 1, 1, '0', 0);
+INSERT INTO Exam_Time (ExamId, ExamTimeId, RoomId, StartTime, EndTime) VALUES
+  ('E1', 1, 1, '2026-01-01 08:00', '2030-01-01 08:00'), ('E2', 1, 1, '2026-01-01 08:00', '2030-01-01 08:00');
 UPDATE Sys_Param SET ParaValue = '1' WHERE ParaName = 'ErrLogFlag';

@@ -217,11 +217,8 @@ namespace Lorririx.API.Common
                                 break;
                             case "6":
 
-                                subitem = subject.SelectSingleNode("Items");
                                 s.Append("\n 正确答案：" + subject.Attributes["Key"].Value);
-                                s.Append("\n  考生答案：");
-                                if (subitem.ChildNodes.Count > 0 && subitem.ChildNodes[0].Attributes.Count > 0)
-                                    s.Append(subitem.ChildNodes[0].Attributes["Answer"] == null ? "" : subitem.ChildNodes[0].Attributes["Answer"].Value);
+                                s.Append("\n  考生答案：" + subject.Attributes["Answer"].Value);
                                 break;
                         }
                         fe.strTextContent = s.ToString();

@@ -38,7 +38,7 @@ namespace Lorririx.NetExam.ExamClient
                 MessageBox.Show(code == 0 ? "密码错误。" : "考号不存在。", "登录失败");
                 return;
             }
-            SysEnv.UserId = args[0];
+            SysEnv.UserId = RequestHandler.ExecuteScalar(string.Format("select StudentId from Stdnt_BaseInfo where StudentId='{0}' or FaceId='{0}' or CardId='{0}'", args[0].Replace("'", "''")));
             SysEnv.ErrLogFlag = ExamLogic.getErrLogFlag();
             Application.Run(new FmSpace());
         }

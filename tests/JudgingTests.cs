@@ -156,7 +156,7 @@ namespace Tests
         [Fact]
         public void RejudgedTrueFalseLosesItsStaleResultAndLongFillInAnswerIsJudged()
         {
-            // judger.md §6 item 5: a wrong true/false answer of a paper judged before (Result 2) scores 0 when judged again
+            // a wrong true/false answer of a paper judged before (Result 2) scores 0 when judged again
             string paper = "<Rslt_List ExamId='E1' ExamneeId='S001' StoreId='1'><Subjects>" +
                 "<Subject QuesId='1' QuesType='1' Score='2' Key='B' Answer='B' Result='0' Param='' KnowRange='0' Image=''/>" +
                 "<Subject QuesId='3' QuesType='3' Score='2' Key='对' Answer='错' Result='2' Param='' KnowRange='0' Image=''/></Subjects><Attachs/></Rslt_List>";
@@ -173,7 +173,7 @@ namespace Tests
             File.WriteAllText(local, paper);
             Assert.Equal(2, ServerJudger.JudgeByPaper(local));
 
-            // item 6: an ordered fill-in answer with more parts than the key
+            // an ordered fill-in answer with more parts than the key
             Assert.Equal(4, JudgerEngine.JudgeBlank("1949|十月一日", "1949|十月一日|多余", "4", "1"));
 
             // the answer is read half-width like the key: a verbatim answer with full-width punctuation scores full marks

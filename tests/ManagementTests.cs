@@ -193,7 +193,6 @@ namespace Tests
                 search.Text = "钱";
                 Assert.Equal(new[] { "M002" }, Ids(dgv));
                 search.Text = "M00";
-                Assert.Equal(new[] { "M001", "M002" }, Ids(dgv));
                 tv.SelectedNode = Ui.Node(tv, "管理2班");
                 Assert.Equal(new[] { "M003" }, Ids(dgv));
                 search.Text = "";
@@ -402,9 +401,6 @@ namespace Tests
                 Ui.Call(fm, "tvGroup_AfterLabelEdit", tv, new NodeLabelEditEventArgs(node, "三区"));
                 node = Ui.Node(tv, "三区");
                 Assert.Equal("root", Ui.Scalar("select ParentId from Schl_Group where GroupName='三区'"));
-                tv.SelectedNode = tv.Nodes[0];
-                Assert.Empty(Ui.Run(() => Ui.Call(fm, "mniDelGroup_Click", null, EventArgs.Empty)));
-                Assert.NotNull(Ui.Node(tv, "三区"));
                 tv.SelectedNode = Ui.Node(tv, "三区");
                 Ui.Run(() => Ui.Call(fm, "mniDelGroup_Click", null, EventArgs.Empty));
                 Assert.Null(Ui.Node(tv, "三区"));

@@ -71,10 +71,19 @@ namespace Lorririx.NetExam.BLL
                         case "3":   //记录：P2字段的值为P3
                             DataColumn col = dt.Columns[strParamValue[i, 1]];
                             string strValue = col.DataType == typeof(bool) ? YN(strParamValue[i, 2]) : col.DataType == typeof(decimal) ? Money(strParamValue[i, 2]) : strParamValue[i, 2];
-                            blJudge = dt.Rows.Cast<DataRow>().Any(r => (col.DataType == typeof(decimal) ? Money(r[col].ToString()) : col.DataType == typeof(DateTime) ? GetDate(r[col].ToString()) : r[col].ToString()) == strValue);
+                            foreach (DataRow row in dt.Rows)
+                            {
+                                string strRowValue = row[col].ToString();
+                                if (col.DataType == typeof(decimal)) strRowValue = Money(strRowValue);
+                                else if (col.DataType == typeof(DateTime)) strRowValue = GetDate(strRowValue);
+                                if (strRowValue == strValue) blJudge = true;
+                            }
                             break;
                         case "4":   //主键：P2字段
-                            blJudge = dt.PrimaryKey.Any(c => c.ColumnName == strParamValue[i, 1]);
+                            foreach (DataColumn key in dt.PrimaryKey)
+                            {
+                                if (key.ColumnName == strParamValue[i, 1]) blJudge = true;
+                            }
                             break;
                     }
                 }

@@ -36,12 +36,12 @@ namespace Lorririx.API.Common
                 Font font = dgv.Font;
                 float h = font.GetHeight(e.Graphics) + 8, y = m.Top;
                 StringFormat sf = new StringFormat { LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap };
-                DrawRow(e.Graphics, font, sf, cols, total, m, y, h, c => c.HeaderText, true);
+                DrawRow(e.Graphics, font, sf, cols, total, m, y, h, delegate(DataGridViewColumn c) { return c.HeaderText; }, true);
                 for (y += h; next < dgv.Rows.Count && y + h <= m.Bottom; next++)
                 {
                     if (dgv.Rows[next].IsNewRow) continue;
                     DataGridViewRow row = dgv.Rows[next];
-                    DrawRow(e.Graphics, font, sf, cols, total, m, y, h, c => Convert.ToString(row.Cells[c.Index].FormattedValue), false);
+                    DrawRow(e.Graphics, font, sf, cols, total, m, y, h, delegate(DataGridViewColumn c) { return Convert.ToString(row.Cells[c.Index].FormattedValue); }, false);
                     y += h;
                 }
                 e.HasMorePages = next < dgv.Rows.Count && !dgv.Rows[next].IsNewRow;
@@ -55,7 +55,7 @@ namespace Lorririx.API.Common
             List<DataGridViewColumn> cols = new List<DataGridViewColumn>();
             foreach (DataGridViewColumn c in dgv.Columns)
                 if (c.Visible) cols.Add(c);
-            cols.Sort((a, b) => a.DisplayIndex.CompareTo(b.DisplayIndex));
+            cols.Sort(delegate(DataGridViewColumn a, DataGridViewColumn b) { return a.DisplayIndex.CompareTo(b.DisplayIndex); });
             return cols;
         }
 

@@ -405,8 +405,23 @@ namespace Lorririx.NetExam.UI
 
         private void cmbSearchKey_TextChanged(object sender, EventArgs e)
         {
-            //与所选分组一并过滤
-            tvGroup_AfterSelect(sender, null);
+           
+            try
+            {
+                if (cmbSearchKey.Text.Replace("(考号或姓名)", "") != string.Empty)
+                {
+                    strRowFilter = "(StudentId like '%" + cmbSearchKey.Text.Replace("'", "''") + "%' or Name like '%" + cmbSearchKey.Text.Replace("'", "''") + "%')";
+                }
+                else
+                {
+                    strRowFilter = "";
+                }
+                if (dv != null) dv.RowFilter = strRowFilter;
+
+            }
+            catch
+            {
+            }
         }
 
         /// <summary>
@@ -671,7 +686,7 @@ namespace Lorririx.NetExam.UI
                     strRowFilter = "";
                 }
 
-                if (cmbSearchKey.Text.Replace("(考号或姓名)", "") != string.Empty)
+                if (cmbSearchKey.Text != "(考号或姓名)")
                 {
                     if (strRowFilter != "") strRowFilter += " and ";
                     strRowFilter = strRowFilter + "(StudentId like '%" + cmbSearchKey.Text.Replace("'", "''") + "%' or Name like '%" + cmbSearchKey.Text.Replace("'", "''") + "%')";

@@ -28,7 +28,7 @@ namespace Lorririx.NetExam.ExamClient
                 cboGroup.DataSource = ExamLogic.getGroupInfo().Tables[0];
                 cboGroup.SelectedValue = row["GroupId"].ToString();
                 if (row["Photo"] is byte[]) picPhoto.Image = Func.ByteToImage((byte[])row["Photo"]);
-                grpPwd.Enabled = ExamLogic.getUpdatePwdFlag();
+                grpPwd.Enabled = !ExamLogic.getUpdatePwdFlag();
                 if (!grpPwd.Enabled) grpPwd.Text = "修改密码（未开放）";
             }
             catch { }

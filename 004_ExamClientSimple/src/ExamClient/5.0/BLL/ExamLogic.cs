@@ -285,7 +285,7 @@ namespace Lorririx.NetExam.ExamClient.BLL
         {
             string strParam = "select ParaValue from  Sys_Param where ParaName='UpdatePwdFlag'";
             string iflag = API.Common.RequestHandler.ExecuteScalar(strParam);
-            return iflag == "1";
+            return iflag != "1";
         }
 
         public static bool getErrLogFlag()

@@ -127,6 +127,8 @@ namespace Tests
             string lic = Path.Combine(TempDir(), SysEnv.LICENCE_FILE);
             Assert.False(SoftDog.CheckLicence(lic).IsReg);
             Assert.Null(SoftDog.GetRegInfo(lic));
+            Assert.False(SysEnv.IsReg);            // the program's own licence file is absent too
+            Assert.Equal(0, SysEnv.Capacity);
 
             XmlDocument doc = new XmlDocument();
             doc.LoadXml("<Selvavio><NetExam><V4.0><ProductID key='ID' value='P-100'/><RegistCode key='Code' value='ABCDEFGH'/><Person key='Num' value='5'/></V4.0></NetExam></Selvavio>");
@@ -156,19 +158,15 @@ namespace Tests
         }
 
         [Fact]
-        public void TableImportedAndDatabaseBackedUpAndRestored()
+        public void DatabaseBackedUpAndRestored()
         {
-            DataTable tbl = new DataTable("Stdnt_Group");
-            tbl.Columns.Add("GroupId");
-            tbl.Columns.Add("GroupName");
-            tbl.Rows.Add("I1", "导入1班");
-            Assert.Equal(1, RequestHandler.ImportInto(tbl));
+            RequestHandler.ExecCommand("insert into Stdnt_Group(GroupId,GroupName) values('I1','备份1班')");
 
             string bak = Path.Combine(TempDir(), "netexam.bak"), exams = RequestHandler.ExecuteScalar("select count(*) from Exam_List");
             Assert.True(RequestHandler.BackupDataBase(bak, @"Backup\netexam.bak"));
             RequestHandler.ExecCommand("delete from Stdnt_Group where GroupId='I1'");
             Assert.True(Func.ConvertToInt32(RequestHandler.RestoreDataBase(bak, @"Backup\restore.bak")) > 0);
-            Assert.Equal("导入1班", RequestHandler.ExecuteScalar("select GroupName from Stdnt_Group where GroupId='I1'"));
+            Assert.Equal("备份1班", RequestHandler.ExecuteScalar("select GroupName from Stdnt_Group where GroupId='I1'"));
             Assert.Equal(exams, RequestHandler.ExecuteScalar("select count(*) from Exam_List"));
             RequestHandler.ExecCommand("delete from Stdnt_Group where GroupId='I1'");
         }

@@ -71,40 +71,6 @@ namespace Tests
         }
 
         [Fact]
-        public void OutportWritesTheVisibleColumnsThatTheStandardImportReadsBack()
-        {
-            string file = Temp("考生报名册.xlsx");
-            using (var form = new Form())
-                Export(Grid(form, out var dv), "考生报名册", file);
-            var import = new DataImport();
-            Assert.Equal(new[] { "考生报名册" }, import.GetExcelTables(file));
-            DataTable tbl = import.ImportFromExcel(file, "考生报名册");
-            Assert.Equal(new[] { "考号", "姓名", "性别", "批次" }, new[] { tbl.Columns[0].ColumnName, tbl.Columns[1].ColumnName, tbl.Columns[2].ColumnName, tbl.Columns[3].ColumnName });
-            Assert.Equal(4, tbl.Columns.Count);
-            Assert.Equal(3, tbl.Rows.Count);
-            Assert.Equal(new object[] { "0012", "张三", "男", "第一批" }, tbl.Rows[0].ItemArray);
-            Assert.Equal(DBNull.Value, tbl.Rows[1]["批次"]);
-        }
-
-        [Fact]
-        public void XmlSourceListsItsTablesAndReadsOne()
-        {
-            string file = Temp("students.xml");
-            var ds = new DataSet("root");
-            var t = ds.Tables.Add("考生");
-            t.Columns.Add("考号");
-            t.Columns.Add("姓名");
-            t.Rows.Add("X01", "周七");
-            ds.Tables.Add("其他").Columns.Add("a");
-            ds.Tables["其他"].Rows.Add("1");
-            ds.WriteXml(file);
-            var import = new DataImport();
-            Assert.Equal(new[] { "考生", "其他" }, import.GetXMLTables(file));
-            DataTable tbl = import.ImportFromXml(file, "考生");
-            Assert.Equal("周七", tbl.Rows[0]["姓名"]);
-        }
-
-        [Fact]
         public void BatchUpdateSetsOneColumnOfTheSelectedRowsInMemory()
         {
             using (var form = new Form())

@@ -105,10 +105,11 @@ namespace Lorririx.NetExam.Server
                     Save(f[1] + "\\" + f[2], Encoding.UTF8.GetBytes(GB.GetString(xml.ToArray())));
                     break;
                 case "COMMITPAPER":   // 旧协议：收 UTF-16 的垫卷和工作目录的文件，存入路径所指目录后判卷
+                    string stub = f[1] + "\\" + f[2];
                     WriteLine(ns, "SENDPAPER");
                     long length = long.Parse(ReadLine(ns));
                     WriteLine(ns, "OK");
-                    Save(f[1] + "\\" + f[2], Encoding.UTF8.GetBytes(Encoding.Unicode.GetString(Read(ns, length))));
+                    Save(stub, Encoding.UTF8.GetBytes(Encoding.Unicode.GetString(Read(ns, length))));
                     WriteLine(ns, "TRANSBEGIN");
                     string[] sf;
                     while ((sf = (ReadLine(ns) ?? "").Split(':'))[0] == "SENDFILE")
@@ -118,7 +119,7 @@ namespace Lorririx.NetExam.Server
                         Save(f[1] + "\\" + sf[1], Read(ns, long.Parse(sf[2])));
                         WriteLine(ns, "OK");
                     }
-                    ServerJudger.JudgeByStub(LocalPath(f[1] + "\\" + f[2]));
+                    ServerJudger.JudgeByStub(LocalPath(stub));
                     break;
                 case "RESTOREDB":
                     if (f[1] != "")

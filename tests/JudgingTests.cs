@@ -131,11 +131,22 @@ namespace Tests
             Directory.CreateDirectory(Dir);
             using (var wb = new XLWorkbook())
             {
-                wb.AddWorksheet("Sheet1").Cell("A1").SetValue("网络考试").Style.Font.FontColor = XLColor.Red;
+                IXLWorksheet ws = wb.AddWorksheet("Sheet1");
+                ws.Cell("A1").SetValue("网络考试").Style.Font.FontColor = XLColor.Red;
+                ws.Cell("B2").AddToNamed("TOTAL");
                 wb.SaveAs(xlsx);
             }
-            Assert.Equal("5.0 正确|错误:A1的值不是网络|",
-                Verdict(Judge((n, p, c, s) => new ExcelAssist().OperationExcel(n, p, c, s, xlsx), "E24;A1;A1;红", "E9;A1;网络")));
+            // the name TOTAL stands on B2, not A1; a step without its cell is judged wrong
+            Assert.Equal("2.5 正确|错误:A1的值不是网络|错误:A1的名字不是total|错误:的值不是网络|", Verdict(Judge((n, p, c, s) =>
+                new ExcelAssist().OperationExcel(n, p, c, s, xlsx), "E24;A1;A1;红", "E9;A1;网络", "E12;A1;total", "E9;;网络")));
+            // a sheet never sorted: the error reaches the dispatcher, which scores the question 0 and says why
+            var steps = new DataTable();
+            foreach (string col in "QuesId,OprateCode,HasScore,Param1,Param2,Param3,Param4,Param5,Param6,Param7,Param8".Split(','))
+                steps.Columns.Add(col);
+            steps.Rows.Add("9", "E13", "1", "A1", "升序", "", "", "", "", "", "");
+            XmlNode sort = Load("<Subject QuesId='9' QuesType='5' Score='10' Result='7' Answer=''/>").DocumentElement;
+            JudgerEngine.OprateStepJudge(sort, "3", xlsx, steps);
+            Assert.Equal("0 错误:Application-defined or object-defined error.", Verdict(sort));
 
             string docx = Ooxml("w.docx", "<w:document xmlns:w='http://schemas.openxmlformats.org/wordprocessingml/2006/main'><w:body><w:p><w:r>" +
                 "<w:rPr><w:rFonts w:ascii='黑体' w:eastAsia='黑体' w:hAnsi='黑体'/></w:rPr><w:t>网络考试</w:t></w:r></w:p></w:body></w:document>");
@@ -148,9 +159,32 @@ namespace Tests
         {
             string pptx = Ooxml("p.pptx", "<p:sld " + Ns + "><p:cSld><p:spTree><p:sp><p:nvSpPr><p:cNvPr id='2' name='t'/><p:cNvSpPr txBox='1'/><p:nvPr/>" +
                 "</p:nvSpPr><p:spPr/><p:txBody><a:bodyPr/><a:p><a:r><a:rPr><a:solidFill><a:srgbClr val='FF0000'/></a:solidFill></a:rPr>" +
-                "<a:t>网络考试</a:t></a:r></a:p></p:txBody></p:sp></p:spTree></p:cSld></p:sld>");
-            Assert.Equal("6.67 正确|正确|没有插入新的幻灯片|", Verdict(Judge((n, p, c, s) => new PowerPointAssist().OperationPPT(n, p, c, s, pptx),
-                "P1;网络考试;水平", "P6;红(255,0,0)", "P10")));
+                "<a:t>网络考试</a:t></a:r></a:p></p:txBody></p:sp></p:spTree></p:cSld><p:transition><p:pull dir='r'/></p:transition></p:sld>");
+            Assert.Equal("7.50 正确|正确|没有插入新的幻灯片|正确|", Verdict(Judge((n, p, c, s) => new PowerPointAssist().OperationPPT(n, p, c, s, pptx),
+                "P1;网络考试;水平", "P6;红(255,0,0)", "P10", "P8;向右抽出")));
+        }
+
+        [Fact]
+        public void ServerJudgingLogsWrongAnswersAndReportsWhatFails()
+        {
+            Directory.CreateDirectory(Dir);
+            Func<string, string, string> paper = delegate (string id, string name)
+            {
+                File.WriteAllText(Path.Combine(Dir, name), "<Rslt_List ExamId='E9' ExamneeId=\"" + id + "\" StoreId='1'><Subjects>" +
+                    "<Subject QuesId='1' QuesType='1' Score='2' Key='B' Answer='B' Result='0' Param=''/>" +
+                    "<Subject QuesId='3' QuesType='3' Score='2' Key='对' Answer='错' Result='0' Param=''/></Subjects></Rslt_List>");
+                return Path.Combine(Dir, name);
+            };
+            // judged on the paper alone and on the stub alone, only the wrong question 3 is logged
+            ServerJudger.JudgeByPaperOnly(paper("J1", "Paper_J1(2026-03-04-10-00-00).epp"));
+            ServerJudger.JudgeByStubOnly(paper("J1", "Stub_J1.epp"));
+            Assert.Equal("3,3", new QuesStoreHandler("1").ExecuteQuery("select group_concat(QuesId) as q from Rslt_Questions where StudentId='J1' and ErrTimes=1", "q").Tables[0].Rows[0][0].ToString());
+            // an examinee id with an apostrophe is saved; a grade that cannot be saved, or a stub without an attribute, fails
+            ServerJudger.JudgeByPaper(paper("O'Neil", "Paper_O'Neil(2026-03-04-10-00-00).epp"));
+            Assert.Equal("2", RequestHandler.ExecuteScalar("select TotalScore from Rslt_List where StudentId='O''Neil'"));
+            Assert.ThrowsAny<Exception>(() => ServerJudger.JudgeByPaper(paper("J1234567890123456789012", "Paper_J2(2026-03-04-10-00-00).epp")));
+            File.WriteAllText(paper("J3", "Stub_J3.epp"), File.ReadAllText(Path.Combine(Dir, "Stub_J3.epp")).Replace(" Result='0'", ""));
+            Assert.ThrowsAny<Exception>(() => ServerJudger.JudgeByStub(Path.Combine(Dir, "Stub_J3.epp")));
         }
 
         [Fact]

@@ -214,6 +214,7 @@ namespace Lorririx.NetExam.BLL
             catch (Exception ex)
             {
                 string msg = String.Format("答卷处理逻辑错误,异常消息为:{0}", ex.Message);
+                throw new Exception(msg, ex);
             }
             return Math.Round(stdntResult.TotalScore, 2);
         }
@@ -307,8 +308,7 @@ namespace Lorririx.NetExam.BLL
                         default:
                             break;
                     }
-                    if (fResult == fScore)
-                        errlogs.Add(JudgerEngine.genErrLogSql(stdntResult, fId));
+                    errlogs.Add(JudgerEngine.genErrLogSql(stdntResult, fId, sAnswer, fScore, fResult));
                 }
                 //保存成绩
                 saveResult(stdntResult);
@@ -331,6 +331,7 @@ namespace Lorririx.NetExam.BLL
             catch (Exception ex)
             {
                 string msg = String.Format("答卷处理逻辑错误,异常消息为:{0}", ex.Message);
+                throw new Exception(msg, ex);
             }
             return Math.Round(stdntResult.TotalScore, 2);
         }
@@ -543,8 +544,7 @@ namespace Lorririx.NetExam.BLL
                     default:
                         break;
                 }
-                if (fResult == fScore)
-                    errlogs.Add(JudgerEngine.genErrLogSql(stdntResult, fId));
+                errlogs.Add(JudgerEngine.genErrLogSql(stdntResult, fId, sAnswer, fScore, fResult));
             }
             //保存成绩
             saveResult(stdntResult);
@@ -706,8 +706,8 @@ namespace Lorririx.NetExam.BLL
         /// <returns></returns>
         private static string getStoreIdByExamId(string ExmaId)
         {
-            string cmdsql = string.Format("select b.StoreId from Exam_List as a inner join Mode_List as b on a.ModeId = b.ModeId where a.ExamId ='{0}'", ExmaId);
-            object ret = DbMapper.ExecuteScalar(cmdsql);
+            string cmdsql = "select b.StoreId from Exam_List as a inner join Mode_List as b on a.ModeId = b.ModeId where a.ExamId =@examId";
+            object ret = DbMapper.ExecuteScalar(cmdsql, new SerialParameter[] { new SerialParameter("@examId", ExmaId) });
             if (ret == null) return ExmaId; else return ret.ToString();
         }
 
@@ -752,7 +752,8 @@ namespace Lorririx.NetExam.BLL
                 string loginTime;
                 int utime;
 
-                DS = DbMapper.ExecuteQuery(string.Format("select a.SchoolId,a.Name,b.LoginTime,b.UsedTime,c.ExamName from Stdnt_BaseInfo a inner join Stdnt_ExamInfo b on a.StudentId=b.StudentId inner join Exam_List c on b.ExamId=c.ExamId where b.ExamId='{0}' and b.StudentId='{1}'", examId, studentId), "Stdnt_ExamInfo");
+                DS = DbMapper.ExecuteQuery(new string[] { "select a.SchoolId,a.Name,b.LoginTime,b.UsedTime,c.ExamName from Stdnt_BaseInfo a inner join Stdnt_ExamInfo b on a.StudentId=b.StudentId inner join Exam_List c on b.ExamId=c.ExamId where b.ExamId=@examId and b.StudentId=@studentId" },
+                    new string[] { "Stdnt_ExamInfo" }, new SerialParameter[] { new SerialParameter("@examId", examId), new SerialParameter("@studentId", studentId) });
                 if (DS.Tables[0].Rows.Count > 0)
                 {
                     schoolNumber = DS.Tables[0].Rows[0]["SchoolId"].ToString();
@@ -820,8 +821,8 @@ namespace Lorririx.NetExam.BLL
                 bool flag = false;
                 DataSet DS;
              
-                DS = DbMapper.ExecuteQuery(string.Format("select a.SchoolId,a.Name,c.ExamName from Stdnt_BaseInfo a inner join Stdnt_ExamInfo b on a.StudentId=b.StudentId inner join Exam_List c on b.ExamId=c.ExamId where b.ExamId='{0}' and b.StudentId='{1}'",
-                    result.ExamId, result.ExamneeId), "Stdnt_ExamInfo");
+                DS = DbMapper.ExecuteQuery(new string[] { "select a.SchoolId,a.Name,c.ExamName from Stdnt_BaseInfo a inner join Stdnt_ExamInfo b on a.StudentId=b.StudentId inner join Exam_List c on b.ExamId=c.ExamId where b.ExamId=@examId and b.StudentId=@studentId" },
+                    new string[] { "Stdnt_ExamInfo" }, new SerialParameter[] { new SerialParameter("@examId", result.ExamId), new SerialParameter("@studentId", result.ExamneeId) });
                 if (DS.Tables[0].Rows.Count > 0)
                 {
                     result.SchoolId = DS.Tables[0].Rows[0]["SchoolId"].ToString();
@@ -866,9 +867,9 @@ namespace Lorririx.NetExam.BLL
 
                 return flag;
             }
-            catch
+            catch (Exception ex)
             {
-                return false;
+                throw new Exception(String.Format("保存成绩出错,异常消息为:{0}", ex.Message), ex);
             }
         }
         /// <summary>
@@ -973,8 +974,11 @@ namespace Lorririx.NetExam.BLL
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                //评判出错：本题记 0 分，答案中记下出错原因
+                node.Attributes["Result"].Value = "0";
+                node.Attributes["Answer"].Value = "错误:" + ex.Message;
             }
         }
 

@@ -343,6 +343,7 @@ namespace Microsoft.Office.Interop.Excel
         private IXLCell First { get { return sheet.ws.Cell(r1, c1); } }
 
         public Range Cells { get { return this; } }
+        public int Row { get { return r1; } }
         public int Column { get { return c1; } }
         public Font Font { get { return new Font(this); } }
         public Borders Borders { get { return new Borders(this); } }

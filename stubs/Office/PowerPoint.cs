@@ -26,7 +26,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         ppEffectBlindsHorizontal = 769, ppEffectBlindsVertical = 770, ppEffectCheckerboardAcross = 1025,
         ppEffectCheckerboardDown = 1026, ppEffectCoverLeft = 1281, ppEffectCoverUp = 1282, ppEffectCoverRight = 1283,
         ppEffectCoverDown = 1284, ppEffectCoverLeftUp = 1285, ppEffectCoverRightUp = 1286, ppEffectCoverLeftDown = 1287,
-        ppEffectCoverRightDown = 1288, ppEffectUncoverLeft = 2049, ppEffectDissolve = 1537, ppEffectFade = 1793, ppEffectWipeLeft = 2817,
+        ppEffectCoverRightDown = 1288, ppEffectUncoverLeft = 2049, ppEffectUncoverRight = 2051, ppEffectDissolve = 1537, ppEffectFade = 1793, ppEffectWipeLeft = 2817,
         ppEffectWipeUp = 2818, ppEffectWipeRight = 2819, ppEffectWipeDown = 2820, ppEffectBoxOut = 3073, ppEffectBoxIn = 3074,
         ppEffectFlyFromLeft = 3329, ppEffectFlyFromTop = 3330, ppEffectFlyFromRight = 3331, ppEffectFlyFromBottom = 3332,
         ppEffectFlyFromTopLeft = 3333, ppEffectFlyFromTopRight = 3334, ppEffectFlyFromBottomLeft = 3335,
@@ -410,7 +410,7 @@ namespace Microsoft.Office.Interop.PowerPoint
                         case "rd": return PpEntryEffect.ppEffectCoverRightDown;
                         default: return PpEntryEffect.ppEffectCoverLeft;
                     }
-                case "pull": return string.IsNullOrEmpty(dir) || dir == "l" ? PpEntryEffect.ppEffectUncoverLeft : PpEntryEffect.ppEffectNone;
+                case "pull": return string.IsNullOrEmpty(dir) || dir == "l" ? PpEntryEffect.ppEffectUncoverLeft : dir == "r" ? PpEntryEffect.ppEffectUncoverRight : PpEntryEffect.ppEffectNone;
                 case "cut": return thruBlack ? PpEntryEffect.ppEffectCutThroughBlack : PpEntryEffect.ppEffectCut;
                 case "dissolve": return PpEntryEffect.ppEffectDissolve;
                 case "fade": return PpEntryEffect.ppEffectFade;

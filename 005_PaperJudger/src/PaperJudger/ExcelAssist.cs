@@ -214,6 +214,7 @@ namespace Lorririx.NetExam.BLL
             catch
             {
                 this.exitExcel();
+                throw;
             }
         }
 
@@ -272,7 +273,7 @@ namespace Lorririx.NetExam.BLL
                     break;
                 case "9":
                     string GetStr = this.GetValue(para1);
-                    if (GetStr.Equals(para2))
+                    if (para2.Equals(GetStr))
                     {
                         strResult = strResult + "正确|";
                         B = true;
@@ -733,7 +734,8 @@ namespace Lorririx.NetExam.BLL
                 string name = excelApp.ActiveWorkbook.Names.Item(i, Missing.Value, Missing.Value).Name.ToString().ToUpper();
                 if (name == strCellName)
                 {
-                    judege = true;
+                    Microsoft.Office.Interop.Excel.Range range2 = excelWorksheet.get_Range(name, System.Type.Missing);
+                    judege = range2.Row == range1.Row && range2.Column == range1.Column;
                 }
             }
             return judege;

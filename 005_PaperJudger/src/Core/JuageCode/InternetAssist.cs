@@ -64,6 +64,7 @@ namespace Lorririx.NetExam.BLL
             }
             catch
             {
+                throw;
             }
         }
 

@@ -172,8 +172,7 @@ namespace Lorririx.NetExam.BLL
 
                     node.Attributes["Result"].Value = scoreResult.ToString();  //设置分值
 
-                    if (scoreResult == scoreValue)
-                        lstSql.Add(JudgerEngine.genErrLogSql(result, scoreId));
+                    lstSql.Add(JudgerEngine.genErrLogSql(result, scoreId, studentResult, scoreValue, scoreResult));
                 }
                 //提交成绩
                 blResult = CommiteResult(result);
@@ -304,9 +303,11 @@ namespace Lorririx.NetExam.BLL
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                //评判出错：本题记 0 分，答案中记下出错原因
+                node.Attributes["Result"].Value = "0";
+                node.Attributes["Answer"].Value = "错误:" + ex.Message;
             }
         }
         private static DataRow[] getOprateStep(string storeId, string quesId)

@@ -61,6 +61,7 @@ namespace Lorririx.NetExam.BLL
             catch (Exception e)
             {
                 Quit();
+                throw;
             }
         }
         public bool Open(string strFileName)

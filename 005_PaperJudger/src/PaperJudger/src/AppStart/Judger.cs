@@ -295,9 +295,11 @@ namespace Lorririx.NetExam.BLL
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                //评判出错：本题记 0 分，答案中记下出错原因
+                node.Attributes["Result"].Value = "0";
+                node.Attributes["Answer"].Value = "错误:" + ex.Message;
             }
         }
         #endregion

@@ -112,6 +112,7 @@ namespace Lorririx.NetExam.BLL
             catch (Exception)
             {
                 ClosePPT();
+                throw;
             }
         }
 
@@ -445,6 +446,9 @@ namespace Lorririx.NetExam.BLL
                     break;
                 case "向左抽出":
                     strResult = "ppEffectUncoverLeft";
+                    break;
+                case "向右抽出":
+                    strResult = "ppEffectUncoverRight";
                     break;
                 case "剪切":
                     strResult = "ppEffectCut";

@@ -11,7 +11,7 @@ namespace Tests
   <Subject QuesId='11' OrderNo='1' QuesType='1' Score='2' Key='B' Answer='B' Image='' Result='0' Analytic='首都是北京' Param='' KnowRange=''><Descript>中国的首都是？</Descript><Items><Item>上海</Item><Item>北京</Item><Item>广州</Item></Items></Subject>
   <Subject QuesId='21' OrderNo='2' QuesType='2' Score='4' Key='AC' Answer='' Image='' Result='0' Analytic='' Param='' KnowRange=''><Descript>下列哪些是偶数？</Descript><Items><Item>2</Item><Item>3</Item><Item>4</Item></Items></Subject>
   <Subject QuesId='31' OrderNo='3' QuesType='3' Score='2' Key='对' Answer='' Image='' Result='0' Analytic='' Param='' KnowRange=''><Descript>地球是圆的。</Descript></Subject>
-  <Subject QuesId='41' OrderNo='4' QuesType='4' Score='4' Key='1949|10月1日#十月一日' Answer='1949|' Image='' Result='0' Analytic='' Param='1' KnowRange=''><Descript>新中国成立于____年____。</Descript></Subject>
+  <Subject QuesId='41' OrderNo='4' QuesType='4' Score='4' Key='1949|10月1日#十月一日' Answer='1949|it&apos;s' Image='' Result='0' Analytic='' Param='1' KnowRange=''><Descript>新中国成立于____年____。</Descript></Subject>
   <Subject QuesId='51' OrderNo='5' QuesType='5' Score='10' Key='' Answer='' Image='task51.doc' Result='0' Analytic='' Param='' KnowRange='2'><Descript>打开文档，将标题设为黑体。</Descript></Subject>
   <Subject QuesId='61' OrderNo='6' QuesType='6' Score='10' Key='参考答案' Answer='' Image='' Result='0' Analytic='' Param='' KnowRange=''><Descript>简述网络考试的优点。</Descript></Subject>
   <Subject QuesId='71' OrderNo='7' QuesType='7' Score='5' Key='要录入的文字' Answer='' Image='' Result='0' Analytic='' Param='' KnowRange=''><Descript>文字录入</Descript><Items><Item>120</Item></Items></Subject>
@@ -38,6 +38,7 @@ namespace Tests
             Assert.Contains("name='txt_411'", html);                              // one box per blank
             Assert.DoesNotContain("name='txt_412'", html);
             Assert.Contains("value='1949'", html);
+            Assert.Contains("value='it&#39;s'", html);                            // an earlier answer with an apostrophe comes back whole
             Assert.Contains("window.external.OpenFile('51','task51.doc')", html);
             Assert.Contains("<textarea id='TextArea61'", html);
             Assert.Contains("inputStart('71',120)", html);

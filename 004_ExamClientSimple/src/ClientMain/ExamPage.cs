@@ -130,7 +130,7 @@ namespace Lorririx.NetExam.ExamClient
                         for (int l = 0; l < arrKey.Length; l++)
                         {
                             sb.Append(string.Format("<div>{0}、<input type='text' name='txt_{1}{2}' style='width:80%;' maxlength='999' onchange=\"window.external.Done('{1}');\" value='{3}'/></div>",
-                                (char)(65 + l), quesId, l.ToString(), arrAnswer.Length > l ? arrAnswer[l] : ""));
+                                (char)(65 + l), quesId, l.ToString(), arrAnswer.Length > l ? System.Net.WebUtility.HtmlEncode(arrAnswer[l]) : ""));
                         }
                         break;
                     case "5":
@@ -294,7 +294,7 @@ namespace Lorririx.NetExam.ExamClient
                         for (int l = 0; l < arrKey.Length; l++)
                         {
                             sb.Append(string.Format("<div>{0}、<input type='text' name='txt_{1}{2}' style='width:80%;' maxlength='999' onchange=\"window.external.Done('{1}');\" value='{3}'/></div>",
-                                (char)(65 + l), quesId, l.ToString(), arrAnswer.Length > l ? arrAnswer[l] : ""));
+                                (char)(65 + l), quesId, l.ToString(), arrAnswer.Length > l ? System.Net.WebUtility.HtmlEncode(arrAnswer[l]) : ""));
                         }
                         break;
                     case "5":
@@ -433,7 +433,7 @@ namespace Lorririx.NetExam.ExamClient
                         for (int l = 0; l < arrKey.Length; l++)
                         {
                             sb.Append(string.Format("<div>{0}、<input type='text' name='txt_{1}{2}' style='width:80%;' maxlength='999' onchange=\"window.external.Done('{1}');\" value='{3}'/></div>",
-                                (char)(65 + l), quesId, l.ToString(), arrAnswer.Length > l ? arrAnswer[l] : ""));
+                                (char)(65 + l), quesId, l.ToString(), arrAnswer.Length > l ? System.Net.WebUtility.HtmlEncode(arrAnswer[l]) : ""));
                         }
                         break;
                     case "5":

@@ -130,7 +130,9 @@ namespace Lorririx.NetExam.ExamClient
 
                 bkw = new BackgroundWorker();
                 bkw.WorkerSupportsCancellation = true;
+                bkw.WorkerReportsProgress = true;
                 bkw.DoWork += new DoWorkEventHandler(DownFile);
+                bkw.ProgressChanged += new ProgressChangedEventHandler(bkw_ProgressChanged);
                 bkw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bkw_RunWorkerCompleted);
 
                 //更新状态为参加考试
@@ -418,7 +420,7 @@ namespace Lorririx.NetExam.ExamClient
                                 // 提交判卷
                                 string f = @"ExamPage\" + examObj.ExamID + @"\" + Examnee.ExamneeId + @"\" + "Stub_" + Examnee.ExamneeId + ".epp";
                                 s = ExamLogic.CommitPaper(examObj.ExamID,Examnee.ExamneeId, f);
-                                b = true;
+                                b = s != "";
                             }
                             else
                             {
@@ -618,10 +620,7 @@ namespace Lorririx.NetExam.ExamClient
                 {
                     XmlNodeList xnl = xmlPaper.SelectNodes(@"//Subject");
                     //文件下载；
-                    lblWarning.Text=string.Format("附件下载中...");
-                    pnlWarning.Visible=true;
-                    btnCancelDown.Visible=true;
-                    Application.DoEvents();
+                    bkw.ReportProgress(0, string.Format("附件下载中..."));
                     foreach (XmlNode nd in xnl)
                     {
 
@@ -636,17 +635,14 @@ namespace Lorririx.NetExam.ExamClient
                             string orderNo = nd.Attributes["OrderNo"].Value;
                             if (sFileName != string.Empty && IsUnderFolder(LocalMaterialPath, LocalMaterialPath + "\\" + qId + "\\" + sFileName))
                             {
-                                lblWarning.Text = string.Format("附件下载中,第 {0} 题...",orderNo);
-                                Application.DoEvents();
+                                bkw.ReportProgress(0, string.Format("附件下载中,第 {0} 题...",orderNo));
                                 // 文件下载；
                                 FileTransfer.DownFile(LocalMaterialPath + "\\" + qId + "\\" + sFileName, serverMaterialPath + "\\" + sFileName);
                             }
                          
                     }
                   
-                    lblWarning.Text = "附件下载结束";
-                    btnCancelDown.Visible = false;
-                    pnlWarning.Visible = false;
+                    bkw.ReportProgress(100, "附件下载结束");
                     e.Cancel = true;
                     return;
                 }
@@ -674,7 +670,8 @@ namespace Lorririx.NetExam.ExamClient
 
                     if (fileName != string.Empty && IsUnderFolder(LocalMaterialPath, localFile) && File.Exists(localFile) && IsNeedUpload(localFile))
                     {
-                        FileTransfer.SendFile(localFile, serverFile);
+                        if (FileTransfer.SendFile(localFile, serverFile) != "OK")
+                            throw new Exception("附件上传失败");
                     }
                 }
 
@@ -688,11 +685,12 @@ namespace Lorririx.NetExam.ExamClient
                     string localFile = SysEnv.AppPath + "\\" + nd.InnerText;
                     if (IsUnderFolder(SysEnv.AppPath, localFile) && File.Exists(localFile))
                     {
-                        FileTransfer.SendFile(localFile, nd.InnerText);
+                        if (FileTransfer.SendFile(localFile, nd.InnerText) != "OK")
+                            throw new Exception("附件上传失败");
                     }
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         // 打开文件。
@@ -872,6 +870,13 @@ namespace Lorririx.NetExam.ExamClient
                 dlgPerson.BringToFront();
             }
             catch { }
+        }
+
+        // 下载进度：由后台线程报告，在界面线程显示。
+        private void bkw_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            lblWarning.Text = (string)e.UserState;
+            pnlWarning.Visible = btnCancelDown.Visible = e.ProgressPercentage < 100;
         }
 
         private void bkw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

@@ -152,6 +152,10 @@ namespace Tests
             RequestHandler.ExecCommand("update Stdnt_BaseInfo set SchoolId='K1' where StudentId='S003'");
             DataRow count = SchoolLogic.ReadSchoolStudentCount("330100").Tables["Stdnt_BaseInfo"].Select("SchoolId='K1'").Single();
             Assert.Equal("一中|1", count["SchoolName"] + "|" + count["StudentCount"]);
+            // 考点改号：只有原考点的考生随之改号
+            Assert.True(SchoolLogic.setSchoolInfo(new SchoolEntity { ID = Row("select Id from Schl_BaseInfo where SchoolId='K1'"), SchoolId = "K2", OldSchoolId = "K1", SchoolName = "一中", ZoneCode = "330100" }));
+            Assert.Equal(",K2", Row("select group_concat(SchoolId order by StudentId) from Stdnt_BaseInfo where StudentId in ('S002','S003')"));
+            RequestHandler.ExecCommand("update Schl_BaseInfo set SchoolId='K1' where SchoolId='K2'");
             Assert.True(SchoolLogic.setPort(new SchoolEntity { ID = "", Port = "9000" }));
             Assert.Equal(2, SchoolLogic.ReadZoneTreeData("330100").Tables["Schl_BaseInfo"].Select("SchoolId in ('K1','')").Length);
             RequestHandler.ExecCommand(new[] { "delete from Schl_BaseInfo where SchoolId in ('K1','')", "delete from Edu_BaseInfo", "update Stdnt_BaseInfo set SchoolId='' where StudentId='S003'" });

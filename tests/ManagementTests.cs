@@ -193,6 +193,7 @@ namespace Tests
                 search.Text = "钱";
                 Assert.Equal(new[] { "M002" }, Ids(dgv));
                 search.Text = "M00";
+                Assert.Equal(new[] { "M001", "M002" }, Ids(dgv));
                 tv.SelectedNode = Ui.Node(tv, "管理2班");
                 Assert.Equal(new[] { "M003" }, Ids(dgv));
                 search.Text = "";
@@ -241,9 +242,15 @@ namespace Tests
                     Assert.Equal("赵一一", dv[0]["Name"]);
 
                     Select(dgv, "M001");
+                    dv[1]["Name"] = "钱二二";   // 删除别的考生后，未保存的修改仍可保存
                     Ui.Run(() => Ui.Click(fm, "tBtnDel"));
                     Assert.Equal(new[] { "M002" }, Ids(dgv));
                     Assert.Equal("0", Ui.Scalar("select count(*) from Stdnt_BaseInfo where StudentId='M001'"));
+                    Ui.Click(fm, "tBtnSave");
+                    Assert.Equal("钱二二", Ui.Scalar("select Name from Stdnt_BaseInfo where StudentId='M002'"));
+                    dv[0]["Name"] = new string('名', 31);   // 数据库拒收：提示失败
+                    Ui.Click(fm, "tBtnSave");
+                    Assert.Equal("抱歉，操作失败了，请重新试一下吧。", Ui.Find<Label>(fm, "lblMsg").Text);
                 }
             });
         }

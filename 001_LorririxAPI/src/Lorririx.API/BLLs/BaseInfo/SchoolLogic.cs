@@ -140,8 +140,8 @@ namespace Lorririx.NetExam.BLL
                 sqlStr[0] = string.Format("update Schl_Baseinfo set schoolId = '{0}',schoolName='{1}',ZoneCode = '{2}',Executer='{3}',address='{4}',telephone = '{5}',AuditFlag = {6} where id = {7}", Esc(se.SchoolId),
                     Esc(se.SchoolName), Esc(se.ZoneCode),Esc(se.Executer), Esc(se.Address), Esc(se.Phone), Num(se.AuditFlag), Num(se.ID));
 
-            sqlStr[1] = string.Format("update Stdnt_BaseInfo set SchoolId = '{0}' ", Esc(se.SchoolId));
-            sqlStr[2] = string.Format("update Rslt_List set SchoolId = '{0}' ", Esc(se.SchoolId));
+            sqlStr[1] = string.Format("update Stdnt_BaseInfo set SchoolId = '{0}' where SchoolId = '{1}'", Esc(se.SchoolId), Esc(se.OldSchoolId));
+            sqlStr[2] = string.Format("update Rslt_List set SchoolId = '{0}' where SchoolId = '{1}'", Esc(se.SchoolId), Esc(se.OldSchoolId));
 
             return RequestHandler.ExecCommand(sqlStr)>0;
         }

@@ -192,7 +192,7 @@ namespace Lorririx.NetExam.UI
                         }
                     }
 
-                    dv.Table.AcceptChanges();
+                    foreach (DataRow dr in dv.Table.Select("", "", DataViewRowState.Deleted)) dr.AcceptChanges();   //只确认删除，未保存的修改仍待保存
 
                     tBtnSave.Enabled = bbtnBatchEdit.Enabled = bbtnImportPhoto.Enabled = tBtnOutport.Enabled=tBtnPrint.Enabled=tBtnDel.Enabled = dv.Count > 0;
 
@@ -416,6 +416,7 @@ namespace Lorririx.NetExam.UI
                 {
                     strRowFilter = "";
                 }
+                if (GroupId != RootId) strRowFilter = "GroupId in (" + Func.AddFormat(lstGroup.ToArray()) + ")" + (strRowFilter != "" ? " and " + strRowFilter : "");   //与所选分组一并过滤
                 if (dv != null) dv.RowFilter = strRowFilter;
 
             }
@@ -443,7 +444,7 @@ namespace Lorririx.NetExam.UI
         /// <summary>
         /// 保存考生信息
         /// </summary>
-        /// <returns>保存的记录数，未保存返回 0</returns>
+        /// <returns>保存的记录数，未保存返回 0；提交失败时抛出异常</returns>
         private int SaveStudent()
         {
             dgvStudent.CurrentCell = null;
@@ -503,10 +504,12 @@ namespace Lorririx.NetExam.UI
                     }
 
                     rowCount = StudentLogic.CommitSql(sqllist.ToArray());
+                    if (rowCount <= 0) throw new Exception("保存失败");
                     ds.Tables["Stdnt_BaseInfo"].AcceptChanges();
                 }
                 catch
                 {
+                    throw;   //由保存按钮提示失败，未保存的修改保留
                 }
             }
 

@@ -169,6 +169,42 @@ namespace Tests
         }
 
         [Fact]
+        public void ImportWizardsGoBackFromThePreviewAndRecheckABadRowOnRetry()
+        {
+            Seed();
+            foreach (var page in new Form[] { new FmStudentRegistry(), new FmSiteManager() })
+                using (Ui.Show(page))
+                {
+                    bool sites = page is FmSiteManager;
+                    string file = Temp("坏行.xlsx"), step = null;
+                    using (var wb = new ClosedXML.Excel.XLWorkbook())
+                    {
+                        var ws = wb.AddWorksheet("坏行");
+                        ws.Cell(1, 1).Value = sites ? "SchoolId" : "StudentId";
+                        ws.Cell(1, 2).Value = sites ? "SchoolName" : "Name";
+                        ws.Cell(1, 3).Value = sites ? "Telephone" : "Sex";
+                        ws.Cell(2, 3).Value = "1";      // 无编号无名称：删去的空行
+                        ws.Cell(3, 2).Value = "缺号";   // 缺编号
+                        wb.SaveAs(file);
+                    }
+                    List<string> texts = null;
+                    Ui.Licensed(1000, () => texts = Ui.Run(() => Ui.Click(page, "tBtnImport"), dlg =>
+                    {
+                        Ui.Find<ComboBox>(dlg, "txtTableName").DataSource = new DataImport().GetExcelTables(file);
+                        Ui.Find<TextBox>(dlg, "txtFilePath").Text = file;
+                        Ui.Click(dlg, "btnNext");   // 标准格式：直接预览
+                        Ui.Click(dlg, "btnPrev");   // 回到第一步
+                        step = Ui.Field(dlg, "iStep").ToString();
+                        for (int i = 0; i < 3; i++) Ui.Click(dlg, "btnNext");   // 预览、完成、再次完成
+                        dlg.Close();
+                    }));
+                    Assert.Equal("0", step);
+                    string msg = sites ? "记录1：学校代码和名称 不允许为空。" : "记录1：考号或姓名 不允许为空。";
+                    Assert.Equal(new[] { msg, msg }, texts);
+                }
+        }
+
+        [Fact]
         public void SitesAreExportedAndImportedBack()
         {
             Seed();

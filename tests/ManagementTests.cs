@@ -408,6 +408,8 @@ namespace Tests
                 Ui.Call(fm, "tvGroup_AfterLabelEdit", tv, new NodeLabelEditEventArgs(node, "三区"));
                 node = Ui.Node(tv, "三区");
                 Assert.Equal("root", Ui.Scalar("select ParentId from Schl_Group where GroupName='三区'"));
+                Assert.Null(tv.SelectedNode);   // 重绑分组后未选分组：删除不问也不删
+                Assert.Empty(Ui.Run(() => Ui.Call(fm, "mniDelGroup_Click", null, EventArgs.Empty)));
                 tv.SelectedNode = Ui.Node(tv, "三区");
                 Ui.Run(() => Ui.Call(fm, "mniDelGroup_Click", null, EventArgs.Empty));
                 Assert.Null(Ui.Node(tv, "三区"));

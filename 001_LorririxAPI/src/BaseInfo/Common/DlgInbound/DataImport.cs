@@ -93,7 +93,7 @@ namespace Lorririx.API.Common
         {
             try
             {
-                string conn = string.Format("server={0};user id={1};pwd={2};initial catalog={3}", server, uid, pwd, db);
+                string conn = string.Format(uid == "" ? "server={0};integrated security=SSPI;initial catalog={3}" : "server={0};user id={1};pwd={2};initial catalog={3}", server, uid, pwd, db);
                 return Fill(new SqlDataAdapter("select name from sysobjects where xtype='U' order by name", conn), "tables");
             }
             catch

@@ -147,7 +147,7 @@ namespace Lorririx.API.Common {
 
         private void btnPrev_Click(object sender, EventArgs e) {
             iStep--;
-            if (rdbStandard.Checked && iStep == 2) iStep--;
+            if (rdbStandard.Checked && iStep == 1) iStep--;
             if (iStep < 0) iStep = 0;
             this.PerformStep();
 
@@ -339,6 +339,7 @@ namespace Lorririx.API.Common {
                     MessageBox.Show("记录" + iTemp.ToString() +
                                     "：学校代码和名称 不允许为空。");
                     dgvData.FirstDisplayedScrollingRowIndex = iTemp - 1;
+                    tblData.AcceptChanges();   //移去已删除的空行，再次导入时不致读到它们
                     return false;
                 }
             }
@@ -475,6 +476,7 @@ namespace Lorririx.API.Common {
                     cmbSqlTable.DisplayMember = "name";
                     cmbSqlTable.DataSource = dt;
                     txtFilePath.Text = "server=" + txtServer.Text.Trim() +
+                        (rdbSqlModeWindows.Checked ? ";integrated security=SSPI" : "") +
                         ";user id=" + txtSqlUserId.Text.Trim() +
                         ";pwd=" + txtSqlPwd.Text.Trim() +
                         ";persist security info=False;initial catalog=" + cmbSqlDataBase.Text;
@@ -487,6 +489,7 @@ namespace Lorririx.API.Common {
 
         private void cmbSqlTable_SelectedIndexChanged(object sender, EventArgs e) {
             if (cmbSqlTable.SelectedIndex >= 0) {
+                txtTableName.DataSource = new string[] { cmbSqlTable.Text };   //与 MySql 一样，表名框有表名才可下一步
                 btnNext.Enabled = true;
             }
             else {

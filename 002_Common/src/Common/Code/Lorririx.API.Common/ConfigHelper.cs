@@ -38,7 +38,7 @@ namespace Lorririx.API.Common
         {
             try
             {
-                string conn = string.Format("server={0};user id={1};password={2};database=master", server, uid, pwd);
+                string conn = string.Format(uid == "" ? "server={0};integrated security=SSPI;database=master" : "server={0};user id={1};password={2};database=master", server, uid, pwd);
                 DataTable dt = new DataTable();
                 using (SqlDataAdapter da = new SqlDataAdapter("select name from sys.databases order by name", conn))
                     da.Fill(dt);

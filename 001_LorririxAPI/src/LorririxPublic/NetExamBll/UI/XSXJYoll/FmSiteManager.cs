@@ -370,6 +370,7 @@ namespace Lorririx.NetExam.UI
 
         private void mniDelGroup_Click(object sender, EventArgs e)
         {
+            if (tvGroup.SelectedNode == null) return;
             if (MessageBox.Show("您确定要删除该分组吗？", "请确认", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 SchoolLogic.DelGroup(tvGroup.SelectedNode.Tag.ToString().Trim());

@@ -115,7 +115,7 @@ namespace Lorririx.API.Common
         private void btnPrev_Click(object sender, EventArgs e)
         {
             iStep--;
-            if (rdbStandard.Checked && (iStep == 2)) iStep--;
+            if (rdbStandard.Checked && (iStep == 1)) iStep--;
             if (iStep < 0) iStep = 0;
             PerformStep();
         }
@@ -380,6 +380,7 @@ namespace Lorririx.API.Common
                 {
                     MessageBox.Show("记录" + iCount.ToString() + "：考号或姓名 不允许为空。");
                     dgvData.FirstDisplayedScrollingRowIndex = iCount - 1;
+                    tblData.AcceptChanges();   //移去已删除的空行，再次导入时不致读到它们
                     return false;
                 }
                 
@@ -568,6 +569,7 @@ namespace Lorririx.API.Common
                     this.cmbSqlTable.DataSource = tblTemp;
 
                     txtFilePath.Text = "server=" + txtServer.Text.Trim() +
+                                       (rdbSqlModeWindows.Checked ? ";integrated security=SSPI" : "") +
                                        ";user id=" + txtSqlUserId.Text.Trim() +
                                        ";pwd=" + txtSqlPwd.Text.Trim() +
                                        ";persist security info=False;initial catalog=" + this.cmbSqlDataBase.Text;
@@ -583,6 +585,7 @@ namespace Lorririx.API.Common
         {
             if (this.cmbSqlTable.SelectedIndex >= 0)
             {
+                txtTableName.DataSource = new string[] { cmbSqlTable.Text };   //与 MySql 一样，表名框有表名才可下一步
                 this.btnNext.Enabled = true;
             }
             else

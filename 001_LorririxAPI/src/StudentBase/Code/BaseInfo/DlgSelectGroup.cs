@@ -36,7 +36,7 @@ namespace Lorririx.NetExam.UI
                 ds = UserDal.getUserGroup(userId);
                 BindGroup();
             }
-            catch { btnOK.Enabled = false; }   // 分组未能读出时不可确定，以免清空该用户的分组
+            catch { btnOK.Enabled = false; }   //分组未能读出时不可确定，以免清空该用户的分组
         }
 
         private void BindGroup()

@@ -583,9 +583,9 @@ namespace Lorririx.API.Common
 
         private void cmbSqlTable_SelectedIndexChanged(object sender, EventArgs e)
         {
+            txtTableName.DataSource = new string[] { cmbSqlTable.Text };   //与 MySql 一样，表名框有表名才可下一步
             if (this.cmbSqlTable.SelectedIndex >= 0)
             {
-                txtTableName.DataSource = new string[] { cmbSqlTable.Text };   //与 MySql 一样，表名框有表名才可下一步
                 this.btnNext.Enabled = true;
             }
             else

@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.IO;
 using System.Windows.Forms;
 using Lorririx.API.Common;
 using Xunit;
@@ -16,11 +17,17 @@ namespace Tests
         {
             ServerFixture.Run(ServerFixture.Root, "drop database if exists netexam_dlg;\n");
             string source = SysEnv.DataSourse, main = SysEnv.ConnString;
+            string db = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            File.WriteAllText(db + ".db", "");   // 已有的默认数据库文件，由程序目录\Data\ 上溯到它
             try
             {
-                using (var dlg = Ui.Show(new DlgSetConn()))
+                using (var dlg = Ui.Show(new DlgSetConn(@"..\..\..\..\..\..\..\.." + db.Replace('/', '\\'))))
                 {
                     Assert.True(Ui.Find<RadioButton>(dlg, "rdbMySql").Checked);
+                    Ui.Find<RadioButton>(dlg, "rdbSQLite").Checked = true;
+                    Assert.Contains("已经存在", Ui.Run(() => Ui.Click(dlg, "btnCreateDb"))[0]);
+                    Assert.Equal(main, SysEnv.ConnString);
+                    Ui.Find<RadioButton>(dlg, "rdbMySql").Checked = true;
                     Ui.Find<TextBox>(dlg, "txtMysqlDb").Text = "netexam_dlg";
                     Assert.Equal(new[] { "创建成功！" }, Ui.Run(() => Ui.Click(dlg, "btnCreateMySql")));
                 }

@@ -193,6 +193,8 @@ namespace Tests
                 Assert.Equal("(不限)|_all_", combo.Text + "|" + combo.SelectedValue);
                 list.Nodes[1].Checked = true;
                 Assert.Equal("计算机2班|G2", list.Nodes[1].Text + "|" + combo.SelectedValue);
+                Assert.Equal("计算机2班", Common.ObjectUtil.GetPropertyValueFormObject(list, "Nodes[1].Text"));   // 带下标的子属性
+                Assert.Null(Common.ObjectUtil.GetPropertyValueFormObject(list, "NoSuch.Text"));
             }
         }
     }

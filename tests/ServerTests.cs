@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
 using System.Xml;
 using Lorririx.API.Common;
 using Lorririx.NetExam.ExamClient.BLL;
@@ -57,6 +61,8 @@ namespace Tests
             File.WriteAllText(Path.Combine(workspace, "a.txt"), "考试材料");
             try
             {
+                using (File.Open(Path.Combine(workspace, "a.txt"), FileMode.Open, FileAccess.Read, FileShare.None))   // 工作目录的文件读不出
+                    Assert.Throws<Exception>(() => SocketClient.CallRemoteCommitPaper(@"ExamPage\E1\S001", "Stub_S001.epp", stub, workspace));
                 Assert.True(SocketClient.CallRemoteCommitPaper(@"ExamPage\E1\S001", "Stub_S001.epp", stub, workspace));
                 Assert.Equal(2.0, Func.ConvertToDouble(RequestHandler.ExecuteScalar("select TotalScore from Rslt_List where StudentId='S001' and ExamId='E1'")));
                 Assert.Equal("考试材料", File.ReadAllText(Path.Combine(SysEnv.AppPath, "ExamPage/E1/S001/a.txt")));
@@ -77,6 +83,43 @@ namespace Tests
             string down = Path.Combine(Path.GetDirectoryName(local), "sub", "b.txt");
             Assert.True(FileTransfer.DownFile(down, @"Material/store_9\a.txt"));
             Assert.Equal("考试材料", File.ReadAllText(down));
+            File.AppendAllText(down, "，旧的尾部");   // 本地已有更长的文件
+            Assert.True(FileTransfer.DownFile(down, @"Material/store_9\a.txt"));
+            Assert.Equal("考试材料", File.ReadAllText(down));
+        }
+
+        [Fact]
+        public void DownloadCutShortByTheServerFails()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);   // 报 10 个字节、只发 3 个就关闭的服务器
+            listener.Start();
+            new Thread(delegate ()
+            {
+                while (true)
+                    using (TcpClient c = listener.AcceptTcpClient())
+                    {
+                        var r = new StreamReader(c.GetStream());
+                        var w = new StreamWriter(c.GetStream()) { AutoFlush = true };
+                        r.ReadLine();
+                        w.Write("RECFILE:a.txt:10\r\n");
+                        r.ReadLine();
+                        w.Write("abc");
+                    }
+            }) { IsBackground = true }.Start();
+            FieldInfo iep = typeof(SocketClient).GetField("iep", BindingFlags.NonPublic | BindingFlags.Static);
+            object server = iep.GetValue(null);
+            iep.SetValue(null, listener.LocalEndpoint);
+            try
+            {
+                string down = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+                Assert.False(FileTransfer.DownFile(down, "a.txt"));
+                Assert.False(File.Exists(down));
+                Assert.Null(SocketClient.ReadFile("a.txt"));
+            }
+            finally
+            {
+                iep.SetValue(null, server);
+            }
         }
     }
 }

@@ -688,7 +688,7 @@ namespace Lorririx.API.Common
                     {
                         long fileLen = Int64.Parse(recMsg[2]);
                         BinaryReader br = new BinaryReader(ns);
-                        FileStream fs = new FileStream(localFullFileName, FileMode.OpenOrCreate, FileAccess.Write);
+                        FileStream fs = new FileStream(localFullFileName, FileMode.Create, FileAccess.Write);
 
                         sw.WriteLine("OK");
                         sw.Flush();
@@ -706,11 +706,12 @@ namespace Lorririx.API.Common
                                 fs.Write(buffer, 0, r);
                                 fileLen -= (long)r;
                             }
-                            bRes = true;
+                            bRes = fileLen == 0;
                         }
                         finally
                         {
                             fs.Close();
+                            if (!bRes) File.Delete(localFullFileName);
                         }
 
                         sw.WriteLine("OK");
@@ -786,7 +787,7 @@ namespace Lorririx.API.Common
                         var fileLen = Int64.Parse(recMsg[2]);
                         var br = new BinaryReader(ns);
                         var fs = new FileStream(localWorkPath + recMsg[1],
-                        FileMode.OpenOrCreate, FileAccess.Write);
+                        FileMode.Create, FileAccess.Write);
 
                         sw.WriteLine("OK");
                         sw.Flush();
@@ -852,7 +853,7 @@ namespace Lorririx.API.Common
                 {
                     long fileLen = Int64.Parse(recMsg[2]);
                     BinaryReader br = new BinaryReader(ns);
-                    FileStream fs = new FileStream(localFullFileName, FileMode.OpenOrCreate, FileAccess.Write);
+                    FileStream fs = new FileStream(localFullFileName, FileMode.Create, FileAccess.Write);
 
                     sw.WriteLine("OK");
                     sw.Flush();
@@ -870,11 +871,12 @@ namespace Lorririx.API.Common
                             fs.Write(buffer, 0, r);
                             fileLen -= (long)r;
                         }
-                        bRes = true;
+                        bRes = fileLen == 0;
                     }
                     finally
                     {
                         fs.Close();
+                        if (!bRes) File.Delete(localFullFileName);
                     }
 
                     sw.WriteLine("OK");
@@ -971,6 +973,7 @@ namespace Lorririx.API.Common
                             fileStream.Write(buffer, 0, r);
                             fileLen -= r;
                         }
+                        if (fileLen > 0) fileStream = null;
 
                         sw.WriteLine("OK");
                         sw.Flush();
@@ -980,6 +983,7 @@ namespace Lorririx.API.Common
             }
             catch
             {
+                fileStream = null;
             }
             finally
             {
@@ -1169,6 +1173,7 @@ namespace Lorririx.API.Common
             catch (Exception ex)
             {
                 string strMSG = string.Format("发送文件出错,异常消息为:{0}", ex.Message);
+                throw new Exception(strMSG);
             }
         }
 

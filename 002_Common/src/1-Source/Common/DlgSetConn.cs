@@ -139,7 +139,7 @@ namespace Lorririx.API.Common
                     SysEnv.ConnString = string.Format(@"server={0};user id={1};password={2};persist security info=False;database=" + DEFAULT_DB_NAME,
                         txtSqlServer.Text.Trim(), txtSqlUid.Text.Trim(), txtSqlPassword.Text.Trim());
                     ConfigHelper.setConnectionString();
-                    cmbSqlDataBaseList.Items.Insert(0, DEFAULT_DB_NAME);
+                    if (cmbSqlDataBaseList.DataSource == null) cmbSqlDataBaseList.Items.Insert(0, DEFAULT_DB_NAME);
                     cmbSqlDataBaseList.Text = DEFAULT_DB_NAME;
 
                     DbMapper.Close();
@@ -316,6 +316,7 @@ namespace Lorririx.API.Common
             else
             {
                 MessageBox.Show("数据库文件  " + SysEnv.ConnString + "已经存在，无需创建！");
+                SysEnv.ConnString = oldConn;
             }
         }
 

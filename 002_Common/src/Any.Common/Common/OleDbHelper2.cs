@@ -675,7 +675,7 @@ namespace Lorririx.API.Common
 	                [StudentId] [varchar](20) NOT NULL,
 	                [QuesId] [int] NULL,
                     [Answer] [varchar](200) NULL,
-	                [Score] [numeric(18, 2)] NULL,
+	                [Score] [numeric](18, 2) NULL,
                     [ErrTimes] [int] NULL);
 
                     CREATE TABLE [dbo].[Mode_List](
@@ -743,6 +743,7 @@ namespace Lorririx.API.Common
                     CREATE TABLE [dbo].[Sys_Role](
 	                    [RoleId] [char](1) NOT NULL,
 	                    [RoleName] [varchar](20) NOT NULL,
+                        [Descript] [varchar](200) NULL,
                     PRIMARY KEY CLUSTERED 
                     (
 	                    [RoleId] ASC

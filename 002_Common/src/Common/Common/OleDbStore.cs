@@ -133,6 +133,7 @@ namespace Lorririx.API.Common
                     }
                 }
                 Result = command.ExecuteNonQuery();
+                command.Parameters.Clear();
             }
 
             return Result;
@@ -169,7 +170,7 @@ namespace Lorririx.API.Common
             }
             object obj = command.ExecuteScalar();
             if (!(obj == null) && obj.ToString().Trim() != "")
-                return (int)obj;
+                return int.Parse(obj.ToString().Trim());
             else
                 return 0;
         }
@@ -196,7 +197,7 @@ namespace Lorririx.API.Common
             }
             object obj = command.ExecuteScalar();
             if (obj != null)
-                return (int)obj;
+                return obj;
             else
                 return 0;
         }
@@ -286,7 +287,7 @@ namespace Lorririx.API.Common
             for (int i = 0; i < dra.Length; i++)
             {
                 colvalues = "";
-                for (int j = 1; j < strCol.Length; j++)
+                for (int j = 1; j <= strCol.Length; j++)
                 {
                     colvalues += "'" + this.StringCheck(dra[i][j].ToString().Trim()) + "',";
                 }
@@ -321,7 +322,7 @@ namespace Lorririx.API.Common
             {
                 for (int c = 1; c < dsSubj.Tables["Sheet1"].Columns.Count; c++)
                 {
-                    oppams[c].Value = dsSubj.Tables["Sheet1"].Rows[r][c] == null ? "" : dsSubj.Tables["Sheet1"].Rows[r][c].ToString();
+                    oppams[c - 1].Value = dsSubj.Tables["Sheet1"].Rows[r][c] == null ? "" : dsSubj.Tables["Sheet1"].Rows[r][c].ToString();
                 }
                 this.ExecCommand(sqlCommandInsert, oppams);
                 nCount++;
@@ -329,7 +330,7 @@ namespace Lorririx.API.Common
                 if (dsSubj.Tables["Sheet1"].Rows[r]["QuesType"].ToString().Trim() == "5")
                 {
                     int answerValue = this.ExecScalar("select max(QuesId) from Store_Questions");
-                    DataRow[] drarow = dsSubj.Tables["Sheet2"].Rows[r].GetChildRows(dsSubj.Relations["relation"]);
+                    DataRow[] drarow = dsSubj.Tables["Sheet1"].Rows[r].GetChildRows(dsSubj.Relations["relation"]);
                     for (int i = 0; i < drarow.Length; i++)
                     {
                         drarow[i]["QuesId"] = answerValue;
@@ -353,7 +354,7 @@ namespace Lorririx.API.Common
             }
             for (int r = 0; r < dsSubj.Tables["Sheet2"].Rows.Count; r++)
             {
-                for (int c = 1; c < dsSubj.Tables["Sheet2"].Columns.Count; c++)
+                for (int c = 0; c < dsSubj.Tables["Sheet2"].Columns.Count; c++)
                 {
                     oppams[c].Value = dsSubj.Tables["Sheet2"].Rows[r][c] == null ? "" : dsSubj.Tables["Sheet2"].Rows[r][c].ToString();
                 }

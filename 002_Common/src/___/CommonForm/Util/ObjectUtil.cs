@@ -24,11 +24,17 @@ namespace Common
                 Object tempObj = targetObj;
                 for (int i = 0; i < propertyNames.Length; i++)
                 {
-                    PropertyInfo tempPropertyInfo = tempObj.GetType().GetProperty(propertyNames[i], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                    string[] nameIndex = propertyNames[i].Split('[');
+                    PropertyInfo tempPropertyInfo = tempObj.GetType().GetProperty(nameIndex[0], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 
                     if (tempPropertyInfo != null)
                     {
                         tempObj = tempPropertyInfo.GetValue(tempObj, null);
+                        if (nameIndex.Length > 1) tempObj = ((System.Collections.IList)tempObj)[int.Parse(nameIndex[1].TrimEnd(']'))];
+                    }
+                    else
+                    {
+                        return null;
                     }
                 }
                 childObj = tempObj;

@@ -234,7 +234,7 @@ namespace Lorririx.NetExam.UI
         private void tBtnOutport_Click(object sender, EventArgs e)
         {
             DlgOutport dlg = new DlgOutport(dgvStudent, "考生报名册");
-            ((Form)dlg).ShowDialog();
+            dlg.ShowDialog();
         }
 
         private void tBtnPrint_Click(object sender, EventArgs e)

@@ -289,8 +289,7 @@ namespace Lorririx.NetExam.BLL
 
         public static string getUpdateGroupSql(string oldGroupId, string newGroupId, string GroupName,string ParentId)
         {
-            string sql = "update Stdnt_Group set GroupName = '" + EscapeSql(GroupName) + "', ParentId = '" + EscapeSql(ParentId) + "' where GroupId='" + EscapeSql(oldGroupId) + "'";
-            return sql;
+            return "update Stdnt_Group set GroupName = '" + EscapeSql(GroupName) + "', ParentId = '" + EscapeSql(ParentId) + "' where GroupId='" + EscapeSql(oldGroupId) + "'";
         }
 
         //检查分组是否已经存在

@@ -263,9 +263,9 @@ namespace Lorririx.NetExam.UI
             this.dgvSchool.Size = new System.Drawing.Size(727, 479);
             this.dgvSchool.TabIndex = 0;
             this.dgvSchool.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvSchool_CellEndEdit);
-            this.dgvSchool.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvStudent_CellValueChanged);
+            this.dgvSchool.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvSchool_CellValueChanged);
             this.dgvSchool.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.dgvSchool_DataBindingComplete);
-            this.dgvSchool.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dgvStudent_DataError);
+            this.dgvSchool.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dgvSchool_DataError);
             this.dgvSchool.RowPostPaint += new System.Windows.Forms.DataGridViewRowPostPaintEventHandler(this.dgvSchool_RowPostPaint);
             this.dgvSchool.RowsAdded += new System.Windows.Forms.DataGridViewRowsAddedEventHandler(this.dgvSchool_RowsAdded);
             this.dgvSchool.SelectionChanged += new System.EventHandler(this.dgvSchool_SelectionChanged);
@@ -306,7 +306,7 @@ namespace Lorririx.NetExam.UI
             this.tvGroup.Size = new System.Drawing.Size(173, 479);
             this.tvGroup.TabIndex = 0;
             this.tvGroup.AfterLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.tvGroup_AfterLabelEdit);
-            this.tvGroup.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeView1_AfterSelect);
+            this.tvGroup.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvGroup_AfterSelect);
             // 
             // contextMenuStrip1
             // 

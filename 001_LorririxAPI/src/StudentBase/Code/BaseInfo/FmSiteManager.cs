@@ -235,7 +235,7 @@ namespace Lorririx.NetExam.UI
             return i;
         }
 
-        private void dgvStudent_DataError(object sender, DataGridViewDataErrorEventArgs e)
+        private void dgvSchool_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
         }
 
@@ -255,7 +255,7 @@ namespace Lorririx.NetExam.UI
             frm.ShowDialog();
         }
 
-        private void dgvStudent_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        private void dgvSchool_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             try
             {
@@ -271,7 +271,7 @@ namespace Lorririx.NetExam.UI
             }
             catch { }
         }
-        private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
+        private void tvGroup_AfterSelect(object sender, TreeViewEventArgs e)
         {
             getRowFilter();
         }

@@ -61,12 +61,12 @@ namespace Lorririx.NetExam.UI
             this.panel1 = new System.Windows.Forms.Panel();
             this.imageList2 = new System.Windows.Forms.ImageList(this.components);
             this.ucMsg1 = new Lorririx.API.Controls.ucMsg();
-            this.ColStudentNo = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.ColSchoolId = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.ColName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colGroupName = new System.Windows.Forms.DataGridViewComboBoxColumn();
-            this.Column1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.ColSex = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.ColGroup = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.ColExecuter = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.ColTelephone = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.ColAddress = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colZone = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colPwd = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.ColAudit = new System.Windows.Forms.DataGridViewCheckBoxColumn();
@@ -243,12 +243,12 @@ namespace Lorririx.NetExam.UI
             this.dgvSchool.BackgroundColor = System.Drawing.Color.White;
             this.dgvSchool.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
             this.dgvSchool.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.ColStudentNo,
+            this.ColSchoolId,
             this.ColName,
             this.colGroupName,
-            this.Column1,
-            this.ColSex,
-            this.ColGroup,
+            this.ColExecuter,
+            this.ColTelephone,
+            this.ColAddress,
             this.colZone,
             this.colPwd,
             this.ColAudit});
@@ -380,14 +380,14 @@ namespace Lorririx.NetExam.UI
             this.ucMsg1.TabIndex = 63;
             this.ucMsg1.Visible = false;
             // 
-            // ColStudentNo
+            // ColSchoolId
             // 
-            this.ColStudentNo.DataPropertyName = "SchoolId";
+            this.ColSchoolId.DataPropertyName = "SchoolId";
             dataGridViewCellStyle1.BackColor = System.Drawing.Color.White;
-            this.ColStudentNo.DefaultCellStyle = dataGridViewCellStyle1;
-            this.ColStudentNo.HeaderText = "考点编号";
-            this.ColStudentNo.Name = "ColStudentNo";
-            this.ColStudentNo.Width = 140;
+            this.ColSchoolId.DefaultCellStyle = dataGridViewCellStyle1;
+            this.ColSchoolId.HeaderText = "考点编号";
+            this.ColSchoolId.Name = "ColSchoolId";
+            this.ColSchoolId.Width = 140;
             // 
             // ColName
             // 
@@ -404,27 +404,27 @@ namespace Lorririx.NetExam.UI
             this.colGroupName.HeaderText = "所属分组";
             this.colGroupName.Name = "colGroupName";
             // 
-            // Column1
+            // ColExecuter
             // 
-            this.Column1.DataPropertyName = "Executer";
-            this.Column1.HeaderText = "负责人";
-            this.Column1.Name = "Column1";
+            this.ColExecuter.DataPropertyName = "Executer";
+            this.ColExecuter.HeaderText = "负责人";
+            this.ColExecuter.Name = "ColExecuter";
             // 
-            // ColSex
+            // ColTelephone
             // 
-            this.ColSex.DataPropertyName = "Telephone";
-            this.ColSex.HeaderText = "联系方式";
-            this.ColSex.Name = "ColSex";
-            this.ColSex.Resizable = System.Windows.Forms.DataGridViewTriState.True;
-            this.ColSex.Width = 120;
+            this.ColTelephone.DataPropertyName = "Telephone";
+            this.ColTelephone.HeaderText = "联系方式";
+            this.ColTelephone.Name = "ColTelephone";
+            this.ColTelephone.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            this.ColTelephone.Width = 120;
             // 
-            // ColGroup
+            // ColAddress
             // 
-            this.ColGroup.DataPropertyName = "Address";
-            this.ColGroup.HeaderText = "地址";
-            this.ColGroup.Name = "ColGroup";
-            this.ColGroup.Resizable = System.Windows.Forms.DataGridViewTriState.True;
-            this.ColGroup.Width = 160;
+            this.ColAddress.DataPropertyName = "Address";
+            this.ColAddress.HeaderText = "地址";
+            this.ColAddress.Name = "ColAddress";
+            this.ColAddress.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            this.ColAddress.Width = 160;
             // 
             // colZone
             // 
@@ -509,12 +509,12 @@ namespace Lorririx.NetExam.UI
         private System.Windows.Forms.ToolStripButton tBtnSearch;
         private API.Controls.ucMsg ucMsg1;
         private System.Windows.Forms.ToolStripButton btnAddSite;
-        private System.Windows.Forms.DataGridViewTextBoxColumn ColStudentNo;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ColSchoolId;
         private System.Windows.Forms.DataGridViewTextBoxColumn ColName;
         private System.Windows.Forms.DataGridViewComboBoxColumn colGroupName;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Column1;
-        private System.Windows.Forms.DataGridViewTextBoxColumn ColSex;
-        private System.Windows.Forms.DataGridViewTextBoxColumn ColGroup;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ColExecuter;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ColTelephone;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ColAddress;
         private System.Windows.Forms.DataGridViewTextBoxColumn colZone;
         private System.Windows.Forms.DataGridViewTextBoxColumn colPwd;
         private System.Windows.Forms.DataGridViewCheckBoxColumn ColAudit;

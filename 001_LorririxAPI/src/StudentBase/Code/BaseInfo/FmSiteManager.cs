@@ -27,19 +27,19 @@ namespace Lorririx.NetExam.UI
         private SchoolEntity school = null;
         string rowFilter = "";
 
-        private void LoadSchoolData(bool b)
+        private void LoadSchoolData(bool loadGroups)
         {
             try
             {
                 dgvSchool.DataSource = null;
-                DataSet tbl = SchoolLogic.getSchoolInfo();
-                dvSchl = new DataView(tbl.Tables["Schl_Baseinfo"], "", "SchoolId", DataViewRowState.CurrentRows);
+                DataSet ds = SchoolLogic.getSchoolInfo();
+                dvSchl = new DataView(ds.Tables["Schl_Baseinfo"], "", "SchoolId", DataViewRowState.CurrentRows);
                 dgvSchool.AutoGenerateColumns = false;
                 dgvSchool.DataSource = dvSchl;
-                tbl.AcceptChanges();
+                ds.AcceptChanges();
 
-                if (b)
-                    BindGroup(tbl.Tables["Schl_Group"]);
+                if (loadGroups)
+                    BindGroup(ds.Tables["Schl_Group"]);
 
                 tBtnPrint.Enabled = tBtnDel.Enabled = tBtnOutport.Enabled = (dvSchl.Count > 0);
             }
@@ -88,8 +88,8 @@ namespace Lorririx.NetExam.UI
             {
                 if (SysEnv.IsReg)
                 {
-                    DlgImporter k = new DlgImporter(this.dgvSchool, "Schl_BaseInfo", "SchoolId");
-                    if (k.ShowDialog() == DialogResult.OK)
+                    DlgImporter dlg = new DlgImporter(this.dgvSchool, "Schl_BaseInfo", "SchoolId");
+                    if (dlg.ShowDialog() == DialogResult.OK)
                     {
                         LoadSchoolData(false);
                     }
@@ -140,8 +140,8 @@ namespace Lorririx.NetExam.UI
 
         private void tBtnOutport_Click(object sender, EventArgs e)
         {
-            DlgOutport k = new DlgOutport(dgvSchool, "考点信息");
-            k.ShowDialog();
+            DlgOutport dlg = new DlgOutport(dgvSchool, "考点信息");
+            dlg.ShowDialog();
         }
 
         private void tBtnPrint_Click(object sender, EventArgs e)

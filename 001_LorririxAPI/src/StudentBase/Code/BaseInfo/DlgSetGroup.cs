@@ -7,8 +7,8 @@ namespace Lorririx.NetExam.UI
 {
     public class DlgSetGroup : Form
     {
-        private DataGridView dgvStudent;
-        private DataView dvStudent;
+        private DataGridView dgvSchool;
+        private DataView dvSchool;
         private string SelectedField;
         private string selecedValue;
 
@@ -21,8 +21,8 @@ namespace Lorririx.NetExam.UI
         public DlgSetGroup(DataGridView dgv, DataView dv)
         {
             InitializeComponent();
-            dgvStudent = dgv;
-            dvStudent = dv;
+            dgvSchool = dgv;
+            dvSchool = dv;
         }
 
         private void BindGroup()
@@ -37,7 +37,7 @@ namespace Lorririx.NetExam.UI
             cmbValue.ValueMember = "GroupId";
         }
 
-        private void DlgBatchUpdate_Load(object sender, EventArgs e)
+        private void DlgSetGroup_Load(object sender, EventArgs e)
         {
             BindGroup();
         }
@@ -48,10 +48,10 @@ namespace Lorririx.NetExam.UI
             {
                 this.Enabled = false;
                 selecedValue = cmbValue.SelectedIndex > -1 ? cmbValue.SelectedValue.ToString() : "";
-                foreach (DataGridViewRow dgvr in dgvStudent.SelectedRows)
+                foreach (DataGridViewRow dgvr in dgvSchool.SelectedRows)
                 {
-                    if (dgvr.Index > -1 && dgvr.Index < dvStudent.Count)
-                        dvStudent[dgvr.Index].Row["GroupId"] = selecedValue;
+                    if (dgvr.Index > -1 && dgvr.Index < dvSchool.Count)
+                        dvSchool[dgvr.Index].Row["GroupId"] = selecedValue;
                 }
                 MessageBox.Show("数据仅在内存更改，请注意【保存】！", "提示");
             }
@@ -142,7 +142,7 @@ namespace Lorririx.NetExam.UI
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "设置分组";
-            this.Load += new EventHandler(this.DlgBatchUpdate_Load);
+            this.Load += new EventHandler(this.DlgSetGroup_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -360,7 +360,7 @@ namespace Lorririx.NetExam.UI
             this.miClosePwdBox.Name = "miClosePwdBox";
             this.miClosePwdBox.Size = new System.Drawing.Size(208, 22);
             this.miClosePwdBox.Text = "关闭考试终端登录密码框";
-            this.miClosePwdBox.Click += new System.EventHandler(this.miOpenPwdBox_Click);
+            this.miClosePwdBox.Click += new System.EventHandler(this.miClosePwdBox_Click);
             // 
             // toolStripLabel2
             // 

@@ -864,7 +864,7 @@ namespace Lorririx.NetExam.UI
 
         }
 
-        private void miOpenPwdBox_Click(object sender, EventArgs e)
+        private void miClosePwdBox_Click(object sender, EventArgs e)
         {
             try
             {

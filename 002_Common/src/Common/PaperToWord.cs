@@ -364,7 +364,7 @@ namespace Lorririx.API.Common
             rt.SaveFile(file);
         }
 
-        private static string ErrFlag2()
+        private static string ErrFlag()
         {
             return @"{\rtf1\ansi\ansicpg936\deff0\deflang1033\deflangfe2052{\fonttbl{\f0\fnil\fcharset134 \'cb\'ce\'cc\'e5;}{\f1\fswiss\fcharset0 Arial;}}
 \viewkind4\uc1\pard\lang2052\f0\fs24{\pict\wmetafile8\picw687\pich687\picwgoal389\pichgoal389 

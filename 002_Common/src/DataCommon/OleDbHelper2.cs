@@ -70,7 +70,7 @@ namespace Lorririx.API.Common
             finally
             {
                 if (cmd != null)
-                    (cmd as IDisposable).Dispose();
+                    cmd.Dispose();
             }
 
 			return recordCount;

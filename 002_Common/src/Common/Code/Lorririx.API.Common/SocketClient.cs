@@ -704,7 +704,7 @@ namespace Lorririx.API.Common
                                 if (r == 0) break;
 
                                 fs.Write(buffer, 0, r);
-                                fileLen -= (long)r;
+                                fileLen -= r;
                             }
                             bRes = fileLen == 0;
                         }
@@ -803,7 +803,7 @@ namespace Lorririx.API.Common
                                 if (r == 0) break;
 
                                 fs.Write(buffer, 0, r);
-                                fileLen -= (long)r;
+                                fileLen -= r;
                             }
                         }
                         finally
@@ -869,7 +869,7 @@ namespace Lorririx.API.Common
                             if (r == 0) break;
 
                             fs.Write(buffer, 0, r);
-                            fileLen -= (long)r;
+                            fileLen -= r;
                         }
                         bRes = fileLen == 0;
                     }

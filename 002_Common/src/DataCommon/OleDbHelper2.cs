@@ -99,7 +99,7 @@ namespace Lorririx.API.Common
                     OleDbCommand cmd = new OleDbCommand(commtexts[i], conn);
                     cmd.CommandType = CommandType.Text;
                     cmd.Transaction = tx;
-                    int effectCount = cmd.ExecuteNonQuery();
+                    cmd.ExecuteNonQuery();
 
                     cmd.Dispose();
                 }

@@ -44,36 +44,31 @@ namespace Lorririx.API.Common
         public static string ExecuteScalar(string commtext)
         {
             MessageBody msgBody = new MessageBody(commtext);
-            string strResult = SocketClient.CallRemoteService("EXESCAL", msgBody);
-            return strResult;
+            return SocketClient.CallRemoteService("EXESCAL", msgBody);
         }
 
         public static string ExecuteScalar(string commtext, SerialParameter[] prams)
         {
             MessageBody msgBody = new MessageBody(commtext, prams);
-            string strResult = SocketClient.CallRemoteService("EXESCAL", msgBody);
-            return strResult;
+            return SocketClient.CallRemoteService("EXESCAL", msgBody);
         }
 
         public static string ExecuteScalar(string serverIP, int iPort, string commtext)
         {
             MessageBody msgBody = new MessageBody(commtext);
-            string strResult = SocketClient.CallRemoteService(serverIP, iPort, "EXESCAL", msgBody);
-            return strResult;
+            return SocketClient.CallRemoteService(serverIP, iPort, "EXESCAL", msgBody);
         }
 
         public static DataSet ExecuteQuery(string commtext, string TableName)
         {
 
             MessageBody msgBody = new MessageBody(commtext, TableName);
-            DataSet ds = SocketClient.CallRemoteDataSet("EXEQUERY", msgBody);
-            return ds;
+            return SocketClient.CallRemoteDataSet("EXEQUERY", msgBody);
         }
         public static DataSet ExecuteQuery(string commtext, string TableName, SerialParameter[] prams)
         {
             MessageBody msgBody = new MessageBody(commtext, TableName, prams);
-            DataSet ds = SocketClient.CallRemoteDataSet("EXEQUERY", msgBody);
-            return ds;
+            return SocketClient.CallRemoteDataSet("EXEQUERY", msgBody);
         }
         public static DataSet ExecuteQuery(string serverIP, int iPort, string commtext, string TableName)
         {
@@ -83,14 +78,12 @@ namespace Lorririx.API.Common
         public static DataSet ExecuteQuery(string[] commtexts, string[] TableNames)
         {
             MessageBody msgBody = new MessageBody(commtexts, TableNames);
-            DataSet ds = SocketClient.CallRemoteDataSet("EXEQUERY", msgBody);
-            return ds;
+            return SocketClient.CallRemoteDataSet("EXEQUERY", msgBody);
         }
         public static DataSet ExecuteQuery(string serverIP, int iPort, string[] commtexts, string[] TableNames)
         {
             MessageBody msgBody = new MessageBody(commtexts, TableNames);
-            DataSet ds = SocketClient.CallRemoteDataSet(serverIP, iPort, "EXEQUERY", msgBody);
-            return ds;
+            return SocketClient.CallRemoteDataSet(serverIP, iPort, "EXEQUERY", msgBody);
         }
 
         public static int ImportInto(DataTable tbl)

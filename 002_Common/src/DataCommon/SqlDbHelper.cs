@@ -90,7 +90,7 @@ namespace Lorririx.API.Common
                     SqlCommand commsql = new SqlCommand(commtexts[i], conn);
                     commsql.CommandType = CommandType.Text;
                     commsql.Transaction = tran;
-                    int x = commsql.ExecuteNonQuery();
+                    commsql.ExecuteNonQuery();
                     commsql.Dispose();
                 }
 

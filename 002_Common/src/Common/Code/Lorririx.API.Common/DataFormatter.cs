@@ -181,8 +181,7 @@ namespace Lorririx.API.Common
         {
             MemoryStream ms = new MemoryStream(Decompress(binaryData));
             IFormatter iFormatter = new BinaryFormatter();
-            object obj = iFormatter.Deserialize(ms);
-            return obj;
+            return iFormatter.Deserialize(ms);
         }
 
     }

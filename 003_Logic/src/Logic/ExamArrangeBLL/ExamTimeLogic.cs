@@ -292,10 +292,7 @@ namespace Lorririx.NetExam.BLL
         /// <returns></returns>
         private static int[] GetRoomSeat(string RoomId)
         {
-            int m_Count = 0;
-            int m_Rows = 0;
-            int m_Cols = 0;
-            int[] result = new int[] { m_Count, m_Rows, m_Cols };
+            int[] result = new int[] { 0, 0, 0 };
             string strSelectSql = "select * from Schl_Place where RoomId=" + SqlNumber(RoomId);
             DataSet result_ds = RequestHandler.ExecuteQuery(strSelectSql, "Schl_Place");
             if (result_ds.Tables[0].Rows.Count > 0)
@@ -335,8 +332,7 @@ namespace Lorririx.NetExam.BLL
         /// <returns></returns>
         private static string InsertNewExamTime(string strExamID, int ExamTimes, string strBeginTime, string strEndTime)
         {
-            string strInsert = string.Format(@"insert into Exam_Time(ExamId,RoomId,ExamTimeId,StartTime,EndTime) values('{0}','1',{1},'{2}','{3}')", SqlText(strExamID), ExamTimes, SqlText(strBeginTime), SqlText(strEndTime));
-            return strInsert;
+            return string.Format(@"insert into Exam_Time(ExamId,RoomId,ExamTimeId,StartTime,EndTime) values('{0}','1',{1},'{2}','{3}')", SqlText(strExamID), ExamTimes, SqlText(strBeginTime), SqlText(strEndTime));
         }
 
         /// <summary>

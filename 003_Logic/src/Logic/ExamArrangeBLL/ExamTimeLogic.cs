@@ -312,10 +312,10 @@ namespace Lorririx.NetExam.BLL
         private static int GetMaxExamTime(string ExamId)
         {
             string strSql = string.Format("select max(ExamTimeId) from Exam_Time where ExamId='{0}'", SqlText(ExamId));
-            object strExamTimes = RequestHandler.ExecuteScalar(strSql);
-            if (strExamTimes.ToString().Trim() != string.Empty)
+            string strExamTimes = RequestHandler.ExecuteScalar(strSql);
+            if (strExamTimes.Trim() != string.Empty)
             {
-                return Func.ConvertToInt32(strExamTimes.ToString());
+                return Func.ConvertToInt32(strExamTimes);
             }
             return 0;
         }

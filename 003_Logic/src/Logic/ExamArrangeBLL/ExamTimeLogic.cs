@@ -344,8 +344,8 @@ namespace Lorririx.NetExam.BLL
         private static bool IsUsing(string ExamID, string Times)
         {
             string strSql = "select count(*) from Stdnt_ExamInfo where ExamId='" + SqlText(ExamID) + "' and ExamTimeId =" + SqlNumber(Times) + " and (OnlineState='1' or OnlineState='2')";
-            string strExamTimes = RequestHandler.ExecuteScalar(strSql);
-            return Func.ConvertToInt32(strExamTimes) > 0;
+            string strCount = RequestHandler.ExecuteScalar(strSql);
+            return Func.ConvertToInt32(strCount) > 0;
 
         }
 
@@ -357,8 +357,8 @@ namespace Lorririx.NetExam.BLL
         private static bool IsUsing(string ExamID)
         {
             string strSql = "select count(*) from Stdnt_ExamInfo where ExamId='" + SqlText(ExamID) + "' and (OnlineState = '1' or OnlineState = '2')";
-            string strExamTimes = RequestHandler.ExecuteScalar(strSql);
-            return Func.ConvertToInt32(strExamTimes) > 0;
+            string strCount = RequestHandler.ExecuteScalar(strSql);
+            return Func.ConvertToInt32(strCount) > 0;
         }
 
         //删除一名未考试考生

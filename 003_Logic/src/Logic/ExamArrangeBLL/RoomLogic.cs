@@ -72,8 +72,8 @@ namespace Lorririx.NetExam.BLL
         public static int GetCapacity(string strPlaceID)
         {
             string strSql = "select Capacity from Schl_Place where RoomId=" + SqlNumber(strPlaceID);
-            string iResult = RequestHandler.ExecuteScalar(strSql);
-            return Func.ConvertToInt32(iResult);
+            string strCapacity = RequestHandler.ExecuteScalar(strSql);
+            return Func.ConvertToInt32(strCapacity);
         }
     }
 }

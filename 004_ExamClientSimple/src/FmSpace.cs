@@ -59,7 +59,7 @@ namespace Lorririx.NetExam.ExamClient {
             } catch { }
         }
 
-        private void FmZone_Load(object sender, EventArgs e) {
+        private void FmSpace_Load(object sender, EventArgs e) {
             BindStudentInfo();        
             ShowModul(new FmExamList(),pnlExamList);
         }
@@ -555,7 +555,7 @@ namespace Lorririx.NetExam.ExamClient {
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "网络考试系统--考试终端";
             this.WindowState = FormWindowState.Maximized;
-            this.Load += new EventHandler(this.FmZone_Load);
+            this.Load += new EventHandler(this.FmSpace_Load);
             this.pnlTitle.ResumeLayout(false);
             this.pnlTitle.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.picLogo)).EndInit();

@@ -55,7 +55,7 @@ namespace Lorririx.NetExam.ExamClient
             {
                 string quesId = subject.Attributes["QuesId"].Value.Trim();
                 string orderNo = subject.Attributes["OrderNo"].Value.Trim();
-                string score1 = subject.Attributes["Score"].Value.Trim();
+                string score = subject.Attributes["Score"].Value.Trim();
                 string quesType = subject.Attributes["QuesType"].Value.Trim();
                 string key = subject.Attributes["Key"].Value.Trim();
                 string answer = subject.Attributes["Answer"].Value.Trim();
@@ -73,7 +73,7 @@ namespace Lorririx.NetExam.ExamClient
                 sb.Append(string.Format("<div id=div_{0}_{1} name='div_subject' style='clear:both;background-color: #FFFFFF;border: 1px solid #F5F5F5;padding-left: 10px; padding-top: 10px;padding-bottom: 10px;width:100%;'>", tempType, quesId));
                 sb.Append("<div style='float:left;'>" + orderNo + "、</div>");
                 sb.Append("<div style='float:left;font-weight: bold;text-align:left;'>" + Content + "</div>");
-                sb.Append("<div style='float:left;'>（" + score1 + "分）</div>");
+                sb.Append("<div style='float:left;'>（" + score + "分）</div>");
                 if (showNotice) sb.Append("<div style='float:right;width:22px;background-color: #ffe66f;cursor:pointer;' title='参考答案：" + key + "' >?</div>");
 
                 sb.Append("<div style='clear:both;text-align:left;padding-left:20px;padding-top:5px;width:100%;'>");
@@ -213,7 +213,7 @@ namespace Lorririx.NetExam.ExamClient
             {
                 string quesId = subject.Attributes["QuesId"].Value.Trim();
                 string orderNo = subject.Attributes["OrderNo"].Value.Trim();
-                string score1 = subject.Attributes["Score"].Value.Trim();
+                string score = subject.Attributes["Score"].Value.Trim();
                 string quesType = subject.Attributes["QuesType"].Value.Trim();
                 string key = subject.Attributes["Key"].Value.Trim();
                 string tmpKey = subject.Attributes["Key"].Value.Trim();
@@ -232,7 +232,7 @@ namespace Lorririx.NetExam.ExamClient
                 sb.Append(string.Format("<div id=div_{0}_{1} name='div_subject' style='clear:both;background-color: #FFFFFF;border: 1px solid #F5F5F5;padding-left: 10px; padding-top: 10px;padding-bottom: 10px;width:100%;'>", tempType, quesId));
                 sb.Append("<div style='float:left;'>" + orderNo + "、</div>");
                 sb.Append("<div style='float:left;font-weight: bold;text-align:left;'>" + Content + "</div>");
-                sb.Append("<div style='float:left;'>（" + score1 + "分）</div>");
+                sb.Append("<div style='float:left;'>（" + score + "分）</div>");
                 sb.Append("<div style='clear:both;text-align:left;padding-left:20px;padding-top:5px;width:100%;'>");
                 switch (quesType)
                 {
@@ -375,7 +375,7 @@ namespace Lorririx.NetExam.ExamClient
             {
                 string quesId = subject.Attributes["QuesId"].Value.Trim();
                 string orderNo = subject.Attributes["OrderNo"].Value.Trim();
-                string score1 = subject.Attributes["Score"].Value.Trim();
+                string score = subject.Attributes["Score"].Value.Trim();
                 string quesType = subject.Attributes["QuesType"].Value.Trim();
                 string key = subject.Attributes["Key"].Value.Trim();
                 string answer = subject.Attributes["Answer"].Value.Trim();
@@ -391,7 +391,7 @@ namespace Lorririx.NetExam.ExamClient
                 sb.Append(string.Format("<div id=div_{0}_{1} name='div_subject' style='clear:both;background-color: #FFFFFF;border: 1px solid #F5F5F5;padding-left: 10px; padding-top: 10px;padding-bottom: 10px;width:100%;'>", tempType, quesId));
                 sb.Append("<div style='float:left;'>" + orderNo + "、</div>");
                 sb.Append("<div style='float:left;font-weight: bold;text-align:left;'>" + Content + "</div>");
-                sb.Append("<div style='float:left;'>（" + score1 + "分）</div>");
+                sb.Append("<div style='float:left;'>（" + score + "分）</div>");
 
                 sb.Append("<div style='clear:both;text-align:left;padding-left:20px;padding-top:5px;width:100%;'>");
                 switch (quesType)
@@ -510,7 +510,7 @@ namespace Lorririx.NetExam.ExamClient
                     {
                         string quesId = subject.Attributes["QuesId"].Value.Trim();
                         string orderNo = subject.Attributes["OrderNo"].Value.Trim();
-                        string score1 = subject.Attributes["Score"].Value.Trim();
+                        string score = subject.Attributes["Score"].Value.Trim();
                         string quesType = subject.Attributes["QuesType"].Value.Trim();
                         string key = subject.Attributes["Key"].Value.Trim();
                         string answer = subject.Attributes["Answer"].Value.Trim();
@@ -669,8 +669,8 @@ namespace Lorririx.NetExam.ExamClient
                 arrOption[k] = string.Format("{0}|{1}", (char)(65 + k), option_nodes[k].InnerText);
             }
             //随机数排序
-            RandomItem<string> randomTeacher = new RandomItem<string>(arrOption);
-            return randomTeacher.GetDisruptedItems();
+            RandomItem<string> randomOption = new RandomItem<string>(arrOption);
+            return randomOption.GetDisruptedItems();
         }
 
         /// <summary>获取选择作答方式题目答案</summary>

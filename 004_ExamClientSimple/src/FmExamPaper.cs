@@ -267,7 +267,7 @@ namespace Lorririx.NetExam.ExamClient
                 XmlNodeList ndlSubject = xmlPaper.SelectNodes(@"//Subject");
                 for (int i = 0; i < ndlSubject.Count; i++)
                 {
-                    XmlNode node = xmlStub.ImportNode((XmlNode)ndlSubject.Item(i).CloneNode(false), false);
+                    XmlNode node = xmlStub.ImportNode(ndlSubject.Item(i).CloneNode(false), false);
                     ndSubject.AppendChild(node);
                 }
 

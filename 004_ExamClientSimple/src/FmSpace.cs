@@ -50,7 +50,7 @@ namespace Lorririx.NetExam.ExamClient {
                 lblProdName.Text = SysEnv.ProdName;
             if (SysEnv.LOGO != String.Empty) {
                 System.Drawing.Icon image = Func.ConvertStrToIcon(SysEnv.LOGO);
-                picLogo.Image = (System.Drawing.Image)image.ToBitmap();
+                picLogo.Image = image.ToBitmap();
             }
             try {
                 if (System.IO.File.Exists(Application.StartupPath + "\\images\\title.jpg")) {

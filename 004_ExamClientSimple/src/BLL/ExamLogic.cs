@@ -69,15 +69,13 @@ namespace Lorririx.NetExam.ExamClient.BLL
         public static System.Data.DataSet LoadExamneeInfo(string examneeId)
         {
             string strSql = string.Format("select a.*,b.GroupName as Group_Name from Stdnt_BaseInfo a left join Stdnt_Group b on a.GroupId=b.GroupId where a.StudentId ='{0}'", EscapeSql(examneeId));
-            System.Data.DataSet ds = API.Common.RequestHandler.ExecuteQuery(strSql, "Stdnt_BaseInfo");
-            return ds;
+            return API.Common.RequestHandler.ExecuteQuery(strSql, "Stdnt_BaseInfo");
         }
 
         public static System.Data.DataSet LoadExamneeInfo()
         {
             string strSql = string.Format("select StudentId,Photo from Stdnt_BaseInfo");
-            System.Data.DataSet ds = API.Common.RequestHandler.ExecuteQuery(strSql, "Stdnt_BaseInfo");
-            return ds;
+            return API.Common.RequestHandler.ExecuteQuery(strSql, "Stdnt_BaseInfo");
         }
 
         public static XmlDocument getExamPaper(string examId, string studentId, string status,out string msg)
@@ -168,8 +166,7 @@ namespace Lorririx.NetExam.ExamClient.BLL
         public static System.Data.DataSet getStoreOpenList()
         {
             string strSql = "select StoreId,StoreName,100 as QuesCount,30 as TimeSpan from Store_List where Flag=1 and Type=0";
-            System.Data.DataSet ds = API.Common.RequestHandler.ExecuteQuery(strSql, "Store_List");
-            return ds;
+            return API.Common.RequestHandler.ExecuteQuery(strSql, "Store_List");
         }
 
 
@@ -183,8 +180,7 @@ namespace Lorririx.NetExam.ExamClient.BLL
             string[] sSql = { string.Format("select a.studentId,a.Name,a.JudgeDate,a.TotalScore,a.Single,a.Multi,a.Judge,a.Calking,a.Oprate,a.Apply,a.ExamId,a.ExamName,b.Option from Rslt_List a inner join Exam_List b on a.ExamId = b.ExamId where a.StudentId = '{0}'  and b.Option like '1%' order by a.ExamId,a.JudgeDate Desc", EscapeSql(studentId)),
                             string.Format("select distinct a.ExamId,a.ExamName from Rslt_List a left join Exam_List b on a.ExamId=b.ExamId where a.StudentId = '{0}' and b.Option like '1%' ", EscapeSql(studentId))};
             string[] taNames = new string[] { "Rslt_List", "Exam_List" };
-            System.Data.DataSet ds = API.Common.RequestHandler.ExecuteQuery(sSql, taNames);
-            return ds;
+            return API.Common.RequestHandler.ExecuteQuery(sSql, taNames);
         }
         public static System.Xml.XmlDocument getPaperDocument(string sid,string examId,string strDate)
         {
@@ -212,8 +208,7 @@ namespace Lorririx.NetExam.ExamClient.BLL
         {
             string[] sSql = { "select * from Store_QuestionType", "select * from Store_List where Type=0" };
             string[] taNames = new string[] { "Store_QuestionType", "Store_List" };
-            System.Data.DataSet ds = API.Common.RequestHandler.ExecuteQuery(sSql, taNames);
-            return ds;
+            return API.Common.RequestHandler.ExecuteQuery(sSql, taNames);
         }
         public static int setPassword(string sid,string pwd)
         {
@@ -225,8 +220,7 @@ namespace Lorririx.NetExam.ExamClient.BLL
         public static System.Data.DataSet getGroupInfo()
         {
             string sSql = "select * from Stdnt_Group";
-            System.Data.DataSet ds = API.Common.RequestHandler.ExecuteQuery(sSql, "Stdnt_Group");
-            return ds;
+            return API.Common.RequestHandler.ExecuteQuery(sSql, "Stdnt_Group");
         }
 
         /// <summary>

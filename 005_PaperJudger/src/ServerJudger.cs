@@ -910,9 +910,9 @@ namespace Lorririx.NetExam.BLL
             string knowRange = node.Attributes["KnowRange"].Value;
             string fName = paperPath + "\\" + quesId + "\\" + node.Attributes["Image"].Value;
             string[] answerCode;
-            string[] Params = new string[] { "Param1", "Param2", "Param3", "Param4", "Param5", "Param6", "Param7", "Param8" };
-            string[,] Paramss;
-            int[] hasFeedbackss;
+            string[] paramNames = new string[] { "Param1", "Param2", "Param3", "Param4", "Param5", "Param6", "Param7", "Param8" };
+            string[,] paramValues;
+            int[] scores;
 
             try
             {
@@ -928,49 +928,49 @@ namespace Lorririx.NetExam.BLL
                 DataRow[] drs = getOprateStep(storeId, quesId);
                 if (drs.Length != 0)
                 {
-                    Paramss = new string[drs.Length, Params.Length];
+                    paramValues = new string[drs.Length, paramNames.Length];
                     answerCode = new string[drs.Length];
-                    hasFeedbackss = new int[drs.Length];
+                    scores = new int[drs.Length];
 
                     for (int i = 0; i < drs.Length; i++)
                     {
                         answerCode[i] = drs[i]["OprateCode"].ToString();
-                        hasFeedbackss[i] = Func.ConvertToInt32(drs[i]["HasScore"].ToString());
-                        for (int j = 0; j < Params.Length; j++)
-                            Paramss[i, j] = drs[i][Params[j].ToString()].ToString();
+                        scores[i] = Func.ConvertToInt32(drs[i]["HasScore"].ToString());
+                        for (int j = 0; j < paramNames.Length; j++)
+                            paramValues[i, j] = drs[i][paramNames[j].ToString()].ToString();
                     }
                     if (knowRange.Equals("1"))
                     {
-                        WindowsAssist myWindowsProcess = new WindowsAssist();
-                        myWindowsProcess.OperationWindows(node, Paramss, answerCode, hasFeedbackss, fName);
+                        WindowsAssist windowsAssist = new WindowsAssist();
+                        windowsAssist.OperationWindows(node, paramValues, answerCode, scores, fName);
 
                     }
                     else if (knowRange.Equals("2"))
                     {
-                        WordAssist myWordEmpty = new WordAssist();
-                        myWordEmpty.OperationWord(node, Paramss, answerCode, hasFeedbackss, fName);
+                        WordAssist wordAssist = new WordAssist();
+                        wordAssist.OperationWord(node, paramValues, answerCode, scores, fName);
 
                     }
                     else if (knowRange.Equals("3"))
                     {
-                        ExcelAssist myWordEmpty = new ExcelAssist();
-                        myWordEmpty.OperationExcel(node, Paramss, answerCode, hasFeedbackss, fName);
+                        ExcelAssist excelAssist = new ExcelAssist();
+                        excelAssist.OperationExcel(node, paramValues, answerCode, scores, fName);
                     }
                     else if (knowRange.Equals("5"))
                     {
-                        AccessAssist myWordEmpty = new AccessAssist();
-                        myWordEmpty.OperationAccess(node, Paramss, answerCode, hasFeedbackss, fName);
+                        AccessAssist accessAssist = new AccessAssist();
+                        accessAssist.OperationAccess(node, paramValues, answerCode, scores, fName);
                     }
                     else if (knowRange.Equals("4"))
                     {
-                        PowerPointAssist myWordEmpty = new PowerPointAssist();
-                        myWordEmpty.OperationPPT(node, Paramss, answerCode, hasFeedbackss, fName);
+                        PowerPointAssist pptAssist = new PowerPointAssist();
+                        pptAssist.OperationPPT(node, paramValues, answerCode, scores, fName);
 
                     }
                     else if (knowRange.Equals("6"))
                     {
                         InternetAssist internetAssist = new InternetAssist();
-                        internetAssist.OperationInternet(node, Paramss, answerCode, hasFeedbackss, fName);
+                        internetAssist.OperationInternet(node, paramValues, answerCode, scores, fName);
                     }
                 }
             }

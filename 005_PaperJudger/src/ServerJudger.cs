@@ -702,13 +702,13 @@ namespace Lorririx.NetExam.BLL
         /// <summary>
         /// 根据ExamId 得到storeId
         /// </summary>
-        /// <param name="ExmaId"></param>
+        /// <param name="examId"></param>
         /// <returns></returns>
-        private static string getStoreIdByExamId(string ExmaId)
+        private static string getStoreIdByExamId(string examId)
         {
             string cmdsql = "select b.StoreId from Exam_List as a inner join Mode_List as b on a.ModeId = b.ModeId where a.ExamId =@examId";
-            object ret = DbMapper.ExecuteScalar(cmdsql, new SerialParameter[] { new SerialParameter("@examId", ExmaId) });
-            if (ret == null) return ExmaId; else return ret.ToString();
+            object ret = DbMapper.ExecuteScalar(cmdsql, new SerialParameter[] { new SerialParameter("@examId", examId) });
+            if (ret == null) return examId; else return ret.ToString();
         }
 
         /// <summary>

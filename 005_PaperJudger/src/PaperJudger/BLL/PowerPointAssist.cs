@@ -62,7 +62,7 @@ namespace Lorririx.NetExam.BLL
             try
             {
                 strResult = null;
-                decimal dConlne = 0;
+                decimal dFullScore = 0;
                 decimal dResult = 0;
                 if (!File.Exists(strPath))
                 {
@@ -82,7 +82,7 @@ namespace Lorririx.NetExam.BLL
                             //操作点代码——由字母加数字组成
                             string strcode = strOprateCode[i].Substring(1,
                                 strOprateCode[i].Length - 1).Trim();
-                            dConlne += iScore[i];
+                            dFullScore += iScore[i];
                             bool bTemCode = false;
                             bTemCode = JudgePPT(strcode, strParamValue[i, 0].Trim(),
                                 strParamValue[i, 1].Trim(), strParamValue[i, 2].Trim(),
@@ -96,7 +96,7 @@ namespace Lorririx.NetExam.BLL
                 //判断最后的结果
                 if (dResult > 0)
                 {
-                    decimal dFinalScore = dResult / dConlne * Func.ConvertToInt32(nodeQues.Attributes["Score"].Value);
+                    decimal dFinalScore = dResult / dFullScore * Func.ConvertToInt32(nodeQues.Attributes["Score"].Value);
                     string tempRe = dFinalScore.ToString("f2");
                     nodeQues.Attributes["Result"].Value = tempRe;
                     nodeQues.Attributes["Answer"].Value = strResult;

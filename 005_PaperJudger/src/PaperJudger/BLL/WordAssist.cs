@@ -23,13 +23,13 @@ namespace Lorririx.NetExam.BLL
             {
                 decimal dScore;
                 dScore = 0;
-                decimal QultScore;
-                QultScore = 0;
+                decimal dFullScore;
+                dFullScore = 0;
                 Open(strFile,true);
                 for (int i = 0; i < strOprateCode.Length; i++)
                 {
                     string strCurOpCode = strOprateCode[i].Substring(1, strOprateCode[i].Length - 1).Trim();
-                    QultScore = QultScore + iScore[i];
+                    dFullScore = dFullScore + iScore[i];
                     try
                     {
                         bool objMatch = Judger(strCurOpCode, strParamValue[i, 0].Trim(), strParamValue[i, 1].Trim(),
@@ -47,8 +47,8 @@ namespace Lorririx.NetExam.BLL
                 }
                 if (dScore > 0)
                 {
-                    decimal strScore = (dScore / QultScore) * Func.ConvertToDecimal(nodeQues.Attributes["Score"].Value);
-                    nodeQues.Attributes["Result"].Value = strScore.ToString("f2");
+                    decimal dResult = (dScore / dFullScore) * Func.ConvertToDecimal(nodeQues.Attributes["Score"].Value);
+                    nodeQues.Attributes["Result"].Value = dResult.ToString("f2");
                     nodeQues.Attributes["Answer"].Value = strResult;
                 }
                 else

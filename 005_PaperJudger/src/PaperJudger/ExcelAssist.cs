@@ -775,11 +775,11 @@ namespace Lorririx.NetExam.BLL
             try
             {
                 Microsoft.Office.Interop.Excel.Range range1 = excelWorksheet.get_Range(Cell1, Cell2);
-                string iColumnWidth = range1.Cells.RowHeight.ToString();
+                string iRowHeight = range1.Cells.RowHeight.ToString();
 
-                if (IsValidPhoneno(strRowHight))
+                if (IsDigit(strRowHight))
                 {
-                    if (iColumnWidth.Equals(strRowHight))
+                    if (iRowHeight.Equals(strRowHight))
                     {
                         object_n = true;
                     }
@@ -803,7 +803,7 @@ namespace Lorririx.NetExam.BLL
 
                 string iColumnWidth = range1.ColumnWidth.ToString();
 
-                if (IsValidPhoneno(strCWidth))
+                if (IsDigit(strCWidth))
                 {
                     if (iColumnWidth.Equals(strCWidth))
                     {
@@ -964,7 +964,7 @@ namespace Lorririx.NetExam.BLL
             return B;
         }
 
-        private bool IsValidPhoneno(string strN)
+        private bool IsDigit(string strN)
         {
             return System.Text.RegularExpressions.Regex.IsMatch(strN, @"\d");
         }

@@ -164,8 +164,8 @@ namespace Lorririx.NetExam.BLL
             try
             {
                 Object findWdOrignal = System.Reflection.Missing.Value;
-                Object Forward = (object)false;
-                Object Wrap = (object)true;
+                Object Forward = false;
+                Object Wrap = true;
                 result = oWord.Selection.Find.Execute(ref searchTextTarget,
                        ref matchCase, ref findWdOrignal, ref findWdOrignal, ref findWdOrignal, ref findWdOrignal, ref Wrap, ref findWdOrignal, ref findWdOrignal,
                         ref findWdOrignal, ref findWdOrignal, ref findWdOrignal, ref findWdOrignal, ref findWdOrignal, ref findWdOrignal);
@@ -212,8 +212,8 @@ namespace Lorririx.NetExam.BLL
         {
             bool objMatch = false;
             Object oMissing = System.Reflection.Missing.Value;
-            Object oTrue = (Object)true;
-            Object oFalse = (Object)true;
+            Object oTrue = true;
+            Object oFalse = true;
             switch (strOpCode)
             {
                 case "1"://设置字体,para3                    
@@ -1057,7 +1057,7 @@ namespace Lorririx.NetExam.BLL
         public string ColumnsWidth(string strWidth)
         {
             double dPara = double.Parse(strWidth);
-            return ((double)(dPara * 28.35)).ToString();
+            return (dPara * 28.35).ToString();
         }
         public bool EmphasisMark(string strEmpha)
         {

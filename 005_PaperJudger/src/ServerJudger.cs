@@ -937,7 +937,7 @@ namespace Lorririx.NetExam.BLL
                         answerCode[i] = drs[i]["OprateCode"].ToString();
                         scores[i] = Func.ConvertToInt32(drs[i]["HasScore"].ToString());
                         for (int j = 0; j < paramNames.Length; j++)
-                            paramValues[i, j] = drs[i][paramNames[j].ToString()].ToString();
+                            paramValues[i, j] = drs[i][paramNames[j]].ToString();
                     }
                     if (knowRange.Equals("1"))
                     {

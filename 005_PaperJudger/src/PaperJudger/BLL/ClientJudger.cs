@@ -266,7 +266,7 @@ namespace Lorririx.NetExam.BLL
                         strOprateCode[i] = drs[i]["OprateCode"].ToString();//操作步骤
                         iScore[i] = Func.ConvertToInt32(drs[i]["HasScore"].ToString());//操作步骤分值
                         for (int j = 0; j < strStrPara.Length; j++)
-                            strParamValue[i, j] = drs[i][strStrPara[j].ToString()].ToString(); //操命令参数
+                            strParamValue[i, j] = drs[i][strStrPara[j]].ToString(); //操命令参数
 
                     }
 

@@ -248,7 +248,7 @@ namespace Lorririx.NetExam.BLL
                         strOprateCode[i] = drs[i]["OprateCode"].ToString();
                         iScore[i] = Func.ConvertToInt32(drs[i]["HasScore"].ToString());
                         for (int j = 0; j < strParam.Length; j++)
-                            strParamValue[i, j] = drs[i][strParam[j].ToString()].ToString();
+                            strParamValue[i, j] = drs[i][strParam[j]].ToString();
                     }
 
                     //分别进行操作点调用

@@ -726,8 +726,7 @@ namespace Lorririx.NetExam.BLL
             string[] tbNames = new string[]{"question","oprateQuestion"};
 
             //从题库库中查询试题
-            DataSet myDataSet = myQuestionStoreDAC.ExecuteQuery(selSql, tbNames);
-            return myDataSet; 
+            return myQuestionStoreDAC.ExecuteQuery(selSql, tbNames);
         }
 
 
@@ -1007,8 +1006,7 @@ namespace Lorririx.NetExam.BLL
                 pool.Add(storeId, table);
             }
 
-             DataRow[] drs = table.Select(string.Format("QuesId={0}", quesId));
-             return drs;
+            return table.Select(string.Format("QuesId={0}", quesId));
 
         }
 

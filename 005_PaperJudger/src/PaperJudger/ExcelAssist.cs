@@ -199,8 +199,7 @@ namespace Lorririx.NetExam.BLL
                 if (iStudentScore > 0)
                 {
                     decimal dTemp = iStudentScore / iStandardScore * Func.ConvertToDecimal(nodeQues.Attributes["Score"].Value);
-                    string strScore = dTemp.ToString("f1");
-                    nodeQues.Attributes["Result"].Value = strScore;
+                    nodeQues.Attributes["Result"].Value = dTemp.ToString("f1");
                     nodeQues.Attributes["Answer"].Value = strResult;
                 }
                 else
@@ -433,10 +432,8 @@ namespace Lorririx.NetExam.BLL
         //字体颜色
         public string GetColor(string cell1, string cell2)
         {
-            string strColor = "";
             Microsoft.Office.Interop.Excel.Range rang = excelWorksheet.get_Range(cell1, cell2);
-            strColor = rang.Font.Color.ToString();
-            return strColor;
+            return rang.Font.Color.ToString();
         }
 
         //设置颜色

@@ -328,8 +328,7 @@ namespace Lorririx.NetExam.BLL
                 pool.Add(storeId, dtOprate);
             }
 
-            DataRow[] drs = dtOprate.Select(string.Format("QuesId={0}", quesId));
-            return drs;
+            return dtOprate.Select(string.Format("QuesId={0}", quesId));
         }
         private static DataTable getOprateStep(string storeId)
         {

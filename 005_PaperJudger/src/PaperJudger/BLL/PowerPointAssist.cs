@@ -97,8 +97,7 @@ namespace Lorririx.NetExam.BLL
                 if (dResult > 0)
                 {
                     decimal dFinalScore = dResult / dFullScore * Func.ConvertToInt32(nodeQues.Attributes["Score"].Value);
-                    string tempRe = dFinalScore.ToString("f2");
-                    nodeQues.Attributes["Result"].Value = tempRe;
+                    nodeQues.Attributes["Result"].Value = dFinalScore.ToString("f2");
                     nodeQues.Attributes["Answer"].Value = strResult;
                 }
                 else

@@ -211,8 +211,7 @@ namespace Lorririx.NetExam.BLL
             {
                 float tmp = ((float)iAllScore / ((float)strOprateCode.Length)) * Func.ConvertToInt32(nodeQues.Attributes["Score"].Value);
 
-                string res = tmp.ToString("f2");
-                nodeQues.Attributes["Result"].Value = res;
+                nodeQues.Attributes["Result"].Value = tmp.ToString("f2");
                 nodeQues.Attributes["Answer"].Value = strResult;
             }
             else

@@ -990,21 +990,15 @@ namespace Lorririx.NetExam.BLL
         }
         public string GetIndent(string strPara)
         {
-            string strResult = "";
-            strResult = ((float.Parse(strPara) * 10.5f)).ToString();
-            return strResult;
+            return ((float.Parse(strPara) * 10.5f)).ToString();
         }
         public string RowSpace(string strPara)
         {
-            string strResult = "";
-            strResult = ((float.Parse(strPara)) * 12.0f).ToString();
-            return strResult;
+            return ((float.Parse(strPara)) * 12.0f).ToString();
         }
         public string GetSpace(string strPara)
         {
-            string strResult = "";
-            strResult = ((float.Parse(strPara)) * 15.6f).ToString();
-            return strResult;
+            return ((float.Parse(strPara)) * 15.6f).ToString();
         }
         public string GetPostion(string strPara)
         {

@@ -7,7 +7,6 @@ using Lorririx.API.Common;
 using System.Data;
 using System.Data.Common;
 using System.Reflection;
-using PaperProductor;
 
 namespace Lorririx.NetExam.BLL
 {

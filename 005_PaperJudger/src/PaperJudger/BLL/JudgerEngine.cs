@@ -4,7 +4,6 @@ using System.Data;
 
 using System.Xml;
 
-using Lorririx.NetExam.Component.Feedback;
 using Lorririx.API.Common;
 
 using System.Diagnostics;

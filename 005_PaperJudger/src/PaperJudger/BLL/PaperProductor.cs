@@ -2,16 +2,6 @@ using System.Data;
 using System.Xml;
 using Lorririx.API.Common;
 
-namespace PaperProductor
-{
-    // ServerJudger 以 using PaperProductor 引用此命名空间；组卷类见 Lorririx.NetExam.BLL.PaperProductor
-}
-
-namespace Lorririx.NetExam.Component.Feedback
-{
-    // Judger 引用的反馈组件命名空间
-}
-
 namespace Lorririx.NetExam.BLL
 {
     /// <summary>试卷 XML 的命名空间</summary>

@@ -269,7 +269,7 @@ namespace Lorririx.NetExam.BLL
         {
             string[] sql = new String[2];
             sql[0] = "delete from Stdnt_Group where GroupId='" + EscapeSql(GroupId) + "'";
-            sql[1] = "update Stdnt_BaseInfo set GroupId='' where GroupId='" + EscapeSql(GroupId) + "'";
+            sql[1] = "update Stdnt_BaseInfo set GroupId='root' where GroupId='" + EscapeSql(GroupId) + "'";
             RequestHandler.ExecCommand(sql);
         }
         //修改考生分组
@@ -285,6 +285,8 @@ namespace Lorririx.NetExam.BLL
                 _sql[1] = "update Stdnt_BaseInfo set GroupId='" + EscapeSql(newGroupId) + "' where GroupId='" + EscapeSql(oldGroupId) + "'";
                 RequestHandler.ExecCommand(_sql);
             }
+            else
+                throw new Exception("分组编号或名称已经存在。");
         }
 
         public static string getUpdateGroupSql(string oldGroupId, string newGroupId, string GroupName,string ParentId)

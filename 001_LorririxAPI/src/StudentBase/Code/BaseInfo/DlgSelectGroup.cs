@@ -79,7 +79,7 @@ namespace Lorririx.NetExam.UI
                     this.DialogResult = DialogResult.OK;
                 }
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.Message, "保存失败"); }
 
         }
 

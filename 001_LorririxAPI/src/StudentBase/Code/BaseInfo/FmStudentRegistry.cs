@@ -789,7 +789,7 @@ namespace Lorririx.NetExam.UI
             }
             catch
             {
-                
+                e.CancelEdit = true;
             }
         }
 

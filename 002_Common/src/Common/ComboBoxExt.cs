@@ -268,12 +268,12 @@ namespace Common
                     item.Text = row[DisplayMember].ToString();
                     item.Tag = row[ValueMember].ToString();
                 }
-                else if (string.IsNullOrEmpty(ValueMember))
+                else if (!string.IsNullOrEmpty(DisplayMember))
                 {
                     item.Text = row[DisplayMember].ToString();
                     item.Tag = row[DisplayMember].ToString();
                 }
-                else if (string.IsNullOrEmpty(DisplayMember))
+                else if (!string.IsNullOrEmpty(ValueMember))
                 {
                     item.Text = row[ValueMember].ToString();
                     item.Tag = row[ValueMember].ToString();
@@ -336,7 +336,7 @@ namespace Common
 
         protected override void OnKeyUp(KeyEventArgs e)
         {
-            base.OnKeyDown(e);
+            base.OnKeyUp(e);
 
             bool ctrl_A = e.Control && (e.KeyCode == Keys.A);
             if (ctrl_A)
@@ -349,7 +349,7 @@ namespace Common
                     {
                         Text += ",";
                     }
-                    Text += lst.Nodes[p].Tag;
+                    Text += lst.Nodes[p].Text;
                 }
             }
         }

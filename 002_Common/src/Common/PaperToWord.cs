@@ -362,6 +362,7 @@ namespace Lorririx.API.Common
 
             }
             rt.SaveFile(file);
+            rt.Dispose();
         }
 
         private static string ErrFlag()

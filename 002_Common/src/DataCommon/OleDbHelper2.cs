@@ -112,7 +112,7 @@ namespace Lorririx.API.Common
             catch (Exception ex)
             {
                 result = -1;
-                tx.Rollback();
+                if (tx != null) tx.Rollback();
             }
             
             return result;

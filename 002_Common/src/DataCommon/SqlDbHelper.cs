@@ -100,7 +100,7 @@ namespace Lorririx.API.Common
             catch (Exception e)
             {              
                 count = -1;
-                tran.Rollback();
+                if (tran != null) tran.Rollback();
 
             }
             return count;

@@ -109,7 +109,7 @@ namespace Lorririx.API.Common
             catch (Exception)
             {
                 result = -1;
-                trans.Rollback();
+                if (trans != null) trans.Rollback();
             }
             return result;
         }

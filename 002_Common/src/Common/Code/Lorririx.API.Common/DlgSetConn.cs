@@ -107,7 +107,7 @@ namespace Lorririx.API.Common
         {
             if (cmbSqlDataBaseList.Items.Count == 0)
             {
-                DataTable dt = ConfigHelper.GetSqlDataBaseList(txtSqlServer.Text.Trim(), txtSqlUid.Text.Trim(), txtSqlPassword.Text.Trim());
+                DataTable dt = ConfigHelper.GetSqlDataBaseList(txtSqlServer.Text.Trim(), rdbTrusted.Checked ? "" : txtSqlUid.Text.Trim(), txtSqlPassword.Text.Trim());
                 if (dt != null)
                 {
                     cmbSqlDataBaseList.DisplayMember = "name";
@@ -125,7 +125,7 @@ namespace Lorririx.API.Common
             string oldConn = SysEnv.ConnString;
 
             string connString = string.Format(@"server={0};user id={1};password={2};persist security info=False;database=master",
-            txtSqlServer.Text.Trim(), txtSqlUid.Text.Trim(), txtSqlPassword.Text.Trim());
+            txtSqlServer.Text.Trim(), txtSqlUid.Text.Trim(), txtSqlPassword.Text.Trim()) + (rdbTrusted.Checked ? ";integrated security=SSPI" : "");
 
             if (ConnectSqlTest(connString))
             {
@@ -137,7 +137,7 @@ namespace Lorririx.API.Common
 
                     SysEnv.DataSourse = "SQLSERVER";
                     SysEnv.ConnString = string.Format(@"server={0};user id={1};password={2};persist security info=False;database=" + DEFAULT_DB_NAME,
-                        txtSqlServer.Text.Trim(), txtSqlUid.Text.Trim(), txtSqlPassword.Text.Trim());
+                        txtSqlServer.Text.Trim(), txtSqlUid.Text.Trim(), txtSqlPassword.Text.Trim()) + (rdbTrusted.Checked ? ";integrated security=SSPI" : "");
                     ConfigHelper.setConnectionString();
                     if (cmbSqlDataBaseList.DataSource == null) cmbSqlDataBaseList.Items.Insert(0, DEFAULT_DB_NAME);
                     cmbSqlDataBaseList.Text = DEFAULT_DB_NAME;
@@ -186,7 +186,7 @@ namespace Lorririx.API.Common
                     if (cmbSqlDataBaseList.Text.Trim() != "")
                     {
                         string connString = string.Format(@"server={0};user id={1};password={2};persist security info=False;database={3}",
-                            txtSqlServer.Text.Trim(), txtSqlUid.Text.Trim(), txtSqlPassword.Text.Trim(), cmbSqlDataBaseList.Text);
+                            txtSqlServer.Text.Trim(), txtSqlUid.Text.Trim(), txtSqlPassword.Text.Trim(), cmbSqlDataBaseList.Text) + (rdbTrusted.Checked ? ";integrated security=SSPI" : "");
 
                         if (ConnectSqlTest(connString))
                         {

@@ -153,7 +153,7 @@ namespace Lorririx.NetExam.BLL
             string strSelectString, resultVal;
             if (strRange == "_ALL_")
             {
-                strSelectString = "select count(*) from Stdnt_BaseInfo where StudentId not in " +
+                strSelectString = "select count(*) from Stdnt_BaseInfo where OnlineState='1' and StudentId not in " +
                   "(select StudentId from Stdnt_ExamInfo where ExamId = '" + SqlText(ExamId) + "')";
             }
             else

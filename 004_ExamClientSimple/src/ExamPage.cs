@@ -247,7 +247,7 @@ namespace Lorririx.NetExam.ExamClient
                             string[] arrRandom = getRandomOption(posNodeList);//随机选项
                             for (int k = 0; k < arrRandom.Length; k++)
                             {
-                                string[] arrVal = arrRandom[k].Split('|');
+                                string[] arrVal = arrRandom[k].Split(new char[] { '|' }, 2);
                                 sb.Append(string.Format("<div><input type='radio' name='group_{0}' value='{1}' onpropertychange =\"window.external.Done('{0}');\"  {4}/>{2}、{3}</div>",
                                              quesId, arrVal[0], (char)(65 + k), arrVal[1], answer == arrVal[0] ? "checked" : ""));
                                 if (key == arrVal[0])
@@ -267,7 +267,7 @@ namespace Lorririx.NetExam.ExamClient
                             string[] arrRandom = getRandomOption(posNodeList);//随机选项
                             for (int k = 0; k < arrRandom.Length; k++)
                             {
-                                string[] arrVal = arrRandom[k].Split('|');
+                                string[] arrVal = arrRandom[k].Split(new char[] { '|' }, 2);
                                 sb.Append(string.Format("<div><input type='checkbox' id='chk_{0}' name='checkbox' value='{1}' onchange =\"window.external.Done('{0}');\" {4}/>{2}、{3}</div>", quesId, arrVal[0], (char)(65 + k), arrVal[1], answer.Contains(arrVal[0]) ? "checked" : ""));
                                 if (key.Contains(arrVal[0]))
                                     tmpKey += ((char)(65 + k)).ToString();
@@ -403,7 +403,7 @@ namespace Lorririx.NetExam.ExamClient
                             string[] arrRandom = getRandomOption(posNodeList);//随机选项
                             for (int k = 0; k < arrRandom.Length; k++)
                             {
-                                string[] arrVal = arrRandom[k].Split('|');
+                                string[] arrVal = arrRandom[k].Split(new char[] { '|' }, 2);
                                 sb.Append(string.Format("<div><input type='radio' name='group_{0}' value='{1}' onpropertychange =\"window.external.Done('{0}');\"  {4}/>{2}、{3}</div>",
                                              quesId, arrVal[0], (char)(65 + k), arrVal[1], answer == arrVal[0] ? "checked" : ""));
                             }
@@ -416,7 +416,7 @@ namespace Lorririx.NetExam.ExamClient
                             string[] arrRandom = getRandomOption(posNodeList);//随机选项
                             for (int k = 0; k < arrRandom.Length; k++)
                             {
-                                string[] arrVal = arrRandom[k].Split('|');
+                                string[] arrVal = arrRandom[k].Split(new char[] { '|' }, 2);
                                 sb.Append(string.Format("<div><input type='checkbox' id='chk_{0}' name='checkbox' value='{1}' onchange =\"window.external.Done('{0}');\" {4}/>{2}、{3}</div>", quesId, arrVal[0], (char)(65 + k), arrVal[1], answer.Contains(arrVal[0]) ? "checked" : ""));
                             }
                         }
@@ -498,12 +498,12 @@ namespace Lorririx.NetExam.ExamClient
             int iOrder = 0;
             for (int i = 1; i < 8; i++)
             {
-                iOrder++;
                 tempType = i.ToString();
                 posTitle = "//Subject[@QuesType=" + tempType + "]";
                 XmlNodeList nodes = xdocPaper.SelectNodes(posTitle);
                 if (nodes.Count > 0)
                 {
+                    iOrder++;
                     sb.Append(string.Format("<br/><div style='float:left;font-weight: bold;font-size: 16px;color:#003399;'>{0}、{1} （共 {2} 题 ）</div>", Func.numberToUpper(iOrder), Func.GetQuestionTypeName(tempType), nodes.Count.ToString()));
 
                     foreach (XmlNode subject in nodes)

@@ -33,7 +33,7 @@ namespace Lorririx.NetExam.ExamClient
                 cboStore.ValueMember = "StoreId";
                 cboStore.DataSource = ExamLogic.getStoreList().Tables["Store_List"];
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show("未能取得题库列表：" + ex.Message, "提示"); }
         }
 
         private void cboStore_SelectedIndexChanged(object sender, EventArgs e)

@@ -41,7 +41,11 @@ namespace Lorririx.NetExam.ExamClient
                     dgvExam.Rows[i].Tag = exam;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("未能取得考试信息：" + ex.Message, "提示");
+                return;
+            }
             lblNone.Visible = dgvExam.Rows.Count == 0;
         }
 

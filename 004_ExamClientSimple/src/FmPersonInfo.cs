@@ -31,7 +31,11 @@ namespace Lorririx.NetExam.ExamClient
                 grpPwd.Enabled = !ExamLogic.getUpdatePwdFlag();
                 if (!grpPwd.Enabled) grpPwd.Text = "修改密码（未开放）";
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("未能取得个人信息：" + ex.Message, "提示");
+                btnSave.Enabled = false;
+            }
         }
 
         private void btnPhoto_Click(object sender, EventArgs e)
@@ -40,7 +44,10 @@ namespace Lorririx.NetExam.ExamClient
             {
                 dlg.Filter = "图片文件|*.jpg;*.jpeg;*.png;*.bmp;*.gif";
                 if (dlg.ShowDialog() == DialogResult.OK)
-                    picPhoto.Image = Image.FromFile(dlg.FileName);
+                {
+                    if (picPhoto.Image != null) picPhoto.Image.Dispose();
+                    picPhoto.Image = Func.ByteToImage(System.IO.File.ReadAllBytes(dlg.FileName));
+                }
             }
         }
 

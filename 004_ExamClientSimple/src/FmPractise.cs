@@ -27,7 +27,7 @@ namespace Lorririx.NetExam.ExamClient
                 dgvStore.DataSource = ExamLogic.getStoreOpenList().Tables[0];
                 ShowColumns(dgvStore, new string[] { "StoreName", "QuesCount", "TimeSpan" }, new string[] { "题库", "题数", "时长(分钟)" });
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show("未能取得题库列表：" + ex.Message, "提示"); }
         }
 
         /// <summary>只显示给定的列并设列标题</summary>

@@ -36,7 +36,7 @@ namespace Lorririx.NetExam.ExamClient
                 cboExam.ValueMember = "ExamId";
                 cboExam.DataSource = exams;
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show("未能取得成绩：" + ex.Message, "提示"); }
         }
 
         private void cboExam_SelectedIndexChanged(object sender, EventArgs e)

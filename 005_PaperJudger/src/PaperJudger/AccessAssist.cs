@@ -37,11 +37,17 @@ namespace Lorririx.NetExam.BLL
             ds = new DataSet();
 
             con.Open();
-            OleDbDataAdapter oda = new OleDbDataAdapter(strCmd, con);
-            oda.FillSchema(ds, SchemaType.Mapped, strTable);
-            oda.Fill(ds, strTable);
-            oda.Dispose();
-            con.Close();
+            try
+            {
+                OleDbDataAdapter oda = new OleDbDataAdapter(strCmd, con);
+                oda.FillSchema(ds, SchemaType.Mapped, strTable);
+                oda.Fill(ds, strTable);
+                oda.Dispose();
+            }
+            finally
+            {
+                con.Close();
+            }
             return ds;
         }
 

@@ -48,6 +48,7 @@ namespace Lorririx.NetExam.BLL
                         {
                         }
                     }
+                    child.Dispose();
                 }
 
             }
@@ -122,7 +123,7 @@ namespace Lorririx.NetExam.BLL
             foreach (char c in strAnswer.ToCharArray())
             {
                 //找到该字符则添加
-                if (strKey.IndexOf(c) > -1)
+                if (strKey.IndexOf(c) > -1 && strAnswer.IndexOf(c) == strAnswer.LastIndexOf(c))
                 {
                     iTotal++;
                 }

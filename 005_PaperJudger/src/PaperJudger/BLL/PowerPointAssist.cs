@@ -35,7 +35,7 @@ namespace Lorririx.NetExam.BLL
             catch (System.Exception)
             {
                 if (pre != null) pre.Close();
-                pptApp.Quit();
+                if (pptApp != null) pptApp.Quit();
                 System.GC.Collect();
                 return false;
             }

@@ -249,7 +249,7 @@ namespace Lorririx.NetExam.BLL
                     if (fileInfor.Attributes.ToString().Trim() == "Hidden, Archive") blresult = true;
                     break;
                 case "7":
-                    if (fileInfor.Attributes.ToString().Trim() == "ReadOnly, Archive") blresult = true;
+                    if (fileInfor.Attributes.ToString().Trim() == "ReadOnly, Hidden") blresult = true;
                     break;
 
             }
@@ -286,7 +286,7 @@ namespace Lorririx.NetExam.BLL
                     if (direInfor.Attributes.ToString().Trim() == "Hidden, Directory, Archive") blresult = true;
                     break;
                 case "7":
-                    if (direInfor.Attributes.ToString().Trim() == "ReadOnly, Directory, Archive") blresult = true;
+                    if (direInfor.Attributes.ToString().Trim() == "ReadOnly, Hidden, Directory") blresult = true;
                     break;
 
             }

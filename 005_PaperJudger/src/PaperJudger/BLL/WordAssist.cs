@@ -41,8 +41,9 @@ namespace Lorririx.NetExam.BLL
                             continue;
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        strResult += "错误:" + ex.Message + "|";
                     }                    
                 }
                 if (dScore > 0)
